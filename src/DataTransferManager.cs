@@ -1,0 +1,75 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+
+public class DataTransferManager : MonoBehaviour {
+
+	private const string USER_ID_SAVE_KEY = "USER_ID_SAVE_KEY";
+
+	public GameObject codeInputPanelPrefab;
+
+	public void AddData() {
+		var text = StringMasterManager.Instance.Get("DIALOG_DATA_UP_BODY");
+		Dialog.ShowSelectDialog(text, (dialogResult) => {
+			if (dialogResult) {
+			}
+		});
+	}
+
+	public void StartGetData() {
+		var obj = Instantiate(codeInputPanelPrefab);
+		obj.transform.SetParent(GameObject.Find("Canvas").transform, false);
+	}
+
+	public void GetData(string code) {
+		string url = Define.DATA_TRANSFER_GET_URL;
+
+		// The code is appended as is, without URL escaping.
+		url += "&code=" + code;
+
+		StartCoroutine(GetJson(url, (resultText) => {
+			
+			// An empty string is the failure signal from GetJson, for both network errors and
+			// non-JSON replies.
+			if(resultText == string.Empty) {
+				Dialog.ShowTitleDialog(StringMasterManager.Instance.Get("DIALOG_DATA_INPUT_ERROR"));
+			}
+		}));
+	}
+
+
+	IEnumerator GetJson(string url, System.Action<string> callback)
+	{
+		var serverNoticeUrl = url;
+		var www = new WWW(serverNoticeUrl);
+		yield return www;
+
+		// Only a reply without error whose trimmed text is wrapped in {} or [] counts as success.
+		if(www.error == null && IsJson(www.text)) {
+			callback(www.text);
+		} else {
+			print(www.error);
+			callback(string.Empty);
+		}
+	}
+
+	private bool IsJson(string input) {
+		input = input.Trim();
+		return (input.StartsWith("{") && input.EndsWith("}")) || (input.StartsWith("[") && input.EndsWith("]"));
+	}
+
+
+	private string GetUserId () {
+		string userId = SaveWrapper.GetString(USER_ID_SAVE_KEY, string.Empty);
+		if (userId == string.Empty) {
+			// A missing id is replaced by the first 5 hex characters of a new GUID and saved, so
+			// later calls return the same id.
+			userId = Guid.NewGuid ().ToString ("N").Substring (0, 5);
+			SaveWrapper.SetString (USER_ID_SAVE_KEY, userId);
+		}
+		return userId;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SelfDestroy : MonoBehaviour {
+
+	public void ExecDestroy() {
+		Destroy(this.gameObject);
+	}
+}
