@@ -8,6 +8,8 @@ using System.Text;
 public class DataTransferManager : MonoBehaviour {
 
 	private const string USER_ID_SAVE_KEY = "USER_ID_SAVE_KEY";
+	// How the first save date travels in date_text, read back the same way.
+	private const string DATE_TEXT_FORMAT = "yyyy/MM/dd HH:mm:ss";
 
 	public GameObject codeInputPanelPrefab;
 
@@ -15,6 +17,18 @@ public class DataTransferManager : MonoBehaviour {
 		var text = StringMasterManager.Instance.Get("DIALOG_DATA_UP_BODY");
 		Dialog.ShowSelectDialog(text, (dialogResult) => {
 			if (dialogResult) {
+				string url = Define.DATA_TRANSFER_ADD_URL + "&user_id=" + GetUserId()
+					+ "&type=" + Uri.EscapeDataString(PlayerManager.Instance.GetFirstPlayerType())
+					+ "&date_text=" + Uri.EscapeDataString(FindObjectOfType<TimeManager>().getFirstSaveDate().ToString(DATE_TEXT_FORMAT, System.Globalization.CultureInfo.InvariantCulture))
+					+ "&name=" + Uri.EscapeDataString(PlayerManager.Instance.GetFirstPlayerName());
+				StartCoroutine(GetJson(url, (resultText) => {
+					if(resultText == string.Empty) {
+						Dialog.ShowTitleDialog(StringMasterManager.Instance.Get("DIALOG_DATA_INPUT_ERROR"));
+						return;
+					}
+					var result = LitJson.JsonMapper.ToObject<DataTransferAddResult>(resultText);
+					Dialog.ShowNormalDialog(result.title, result.text + "\n" + result.code);
+				}));
 			}
 		});
 	}
@@ -36,6 +50,13 @@ public class DataTransferManager : MonoBehaviour {
 			// non-JSON replies.
 			if(resultText == string.Empty) {
 				Dialog.ShowTitleDialog(StringMasterManager.Instance.Get("DIALOG_DATA_INPUT_ERROR"));
+			} else {
+				var result = LitJson.JsonMapper.ToObject<DataTransferGetResult>(resultText);
+				PlayerManager.Instance.SetFirstPlayerType(result.type);
+				// "firstSaveDate" is TimeManager's key: the day count follows from it.
+				SaveWrapper.SetDate("firstSaveDate", DateTime.ParseExact(result.date_text, DATE_TEXT_FORMAT, System.Globalization.CultureInfo.InvariantCulture));
+				FindObjectOfType<GrowManager>().updateDayText();
+				Dialog.ShowTitleDialog(StringMasterManager.Instance.Get("DIALOG_DATA_INPUT_DONE", result.name, result.date_text));
 			}
 		}));
 	}

@@ -6,6 +6,13 @@ using uTools;
 
 public class DefaultDialog : MonoBehaviour
 {
+    /// <summary>
+    /// Button numbers as SetData names them: Middle is the first title of the list (OK).
+    /// </summary>
+    public enum ButtonType
+    {
+        Middle = 1,
+    }
 
     public GameObject buttonPrefab = null;
     public GameObject buttonParentObj = null;
@@ -167,12 +174,12 @@ public class DefaultDialog : MonoBehaviour
     }
 
     public void SetButtonTween(int buttonIndex) {
-        // Returns when the index is out of range; the tween itself is added to the first button.
+        // Returns when the index is out of range; the tween is added to the button at the index.
         if(buttonIndex >= buttonObjList.Count) {
             return;
         }
 
-        var obj = buttonObjList[0];
+        var obj = buttonObjList[buttonIndex];
 
         var ut = obj.AddComponent<uTweenScale>();
         ut.duration = 0.5f;

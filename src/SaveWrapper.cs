@@ -120,7 +120,7 @@ public class SaveWrapper : SingletonMonoBehaviour<SaveWrapper> {
 		}
 
 		try {
-			bigint = new BigInteger(GetString(key, "0"));
+			bigint = BigInteger.Parse(GetString(key, "0"));
 		} catch(Exception e) {
 			// Delete broken save data.
 			DeleteKey(key);

@@ -19,7 +19,7 @@ public class VideoRewardResultDialog : MonoBehaviour {
 	
 	public uTools.uTweenScale closeButtonUtScale;
 	
-	private Action buttonClickCallback;
+	protected Action buttonClickCallback;
 	
 	public void Show (VideoRewardPointMaster resultMaster, Action callback) {
 		this.closeButton.SetActive (false);

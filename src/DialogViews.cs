@@ -1,0 +1,66 @@
+using UnityEngine;
+using UnityEngine.UI;
+using uTools;
+
+/// <summary>
+/// The dialog's view, built in code where Unity would load Prefab/DefaultDialog.
+/// </summary>
+public static partial class Views
+{
+    private static GameObject dialogButtonPrefab;
+
+    public static void RegisterDialogViews()
+    {
+        Engine.RegisterPrefab("Prefab/DefaultDialog", DefaultDialogView);
+    }
+
+    private static GameObject DefaultDialogView()
+    {
+        var root = new GameObject("DefaultDialog");
+        root.AddComponent<Canvas>();
+        var dialog = root.AddComponent<DefaultDialog>();
+
+        var titleBase = new GameObject("TitleBase");
+        titleBase.AddComponent<Image>();
+        titleBase.transform.SetParent(root.transform, false);
+        dialog.titleBaseImageObj = titleBase;
+        dialog.titleText = DialogText(root, "TitleText");
+        dialog.bodyText = DialogText(root, "BodyText");
+
+        dialog.buttonParentObj = new GameObject("Buttons");
+        dialog.buttonParentObj.transform.SetParent(root.transform, false);
+        dialog.buttonPrefab = DialogButtonPrefab();
+
+        dialog.utScale = root.AddComponent<uTweenScale>();
+        dialog.utScale.from = new Vector3(0.8f, 0.8f, 1f);
+        dialog.utScale.to = Vector3.one;
+        dialog.utScale.duration = 0.2f;
+        return root;
+    }
+
+    /// <summary>
+    /// A button with a child Text; DefaultDialog sets the label and the name.
+    /// </summary>
+    private static GameObject DialogButtonPrefab()
+    {
+        if (dialogButtonPrefab == null)
+        {
+            dialogButtonPrefab = Engine.Prefab(() =>
+            {
+                var button = new GameObject("Button");
+                button.AddComponent<Image>();
+                button.AddComponent<Button>();
+                DialogText(button, "Text");
+                return button;
+            });
+        }
+        return dialogButtonPrefab;
+    }
+
+    private static Text DialogText(GameObject parent, string name)
+    {
+        var textObj = new GameObject(name);
+        textObj.transform.SetParent(parent.transform, false);
+        return textObj.AddComponent<Text>();
+    }
+}

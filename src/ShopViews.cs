@@ -1,0 +1,217 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Spine.Unity;
+using uTools;
+
+/// <summary>
+/// The shop's and the rewards' views, built in code where Unity would load their prefabs:
+/// Prefab/RewardDialog, the tank creatures, the shop's item and video buttons, the roulette canvas
+/// and the shop panel.
+/// </summary>
+public static partial class Views
+{
+    private static GameObject shopItemPrefab;
+    private static GameObject shopVideoButtonPrefab;
+    private static GameObject videoRewardRouletteCanvasPrefab;
+
+    public static void RegisterShopViews()
+    {
+        Engine.RegisterPrefab("Prefab/RewardDialog", RewardDialogView);
+        Engine.RegisterPrefab("Prefab/Environment/Fish", FishView);
+        Engine.RegisterPrefab("Prefab/Environment/Crab", CrabView);
+        Engine.RegisterPrefab("Prefab/Environment/JellyFish", JellyFishView);
+    }
+
+    /// <summary>
+    /// The shop's panel (ShopManager.shopMenuPanel), built active under the parent: MenuPanel.Awake
+    /// hides it until the shop button shows it.
+    /// </summary>
+    public static ScrollMenuPanel ShopMenuPanel(GameObject parent)
+    {
+        var root = new GameObject("ShopMenuPanel");
+        root.transform.SetParent(parent.transform, false);
+        root.AddComponent<Image>();
+        var panel = root.AddComponent<ScrollMenuPanel>();
+        panel.scrollItemContainerPrefab = ShopItemPrefab();
+
+        var scrollView = new GameObject("ScrollView");
+        scrollView.transform.SetParent(root.transform, false);
+        panel.scrollRect = scrollView.AddComponent<ScrollRect>();
+        panel.contentNodeObj = new GameObject("Content");
+        panel.contentNodeObj.transform.SetParent(scrollView.transform, false);
+        panel.gridLayoutGroup = panel.contentNodeObj.AddComponent<GridLayoutGroup>();
+
+        ShopButton(root, "shop_close", "BUTTON_CLOSE").onClick.AddListener(() => panel.Hide());
+        return panel;
+    }
+
+    /// <summary>
+    /// ScrollMenuPanel.scrollItemContainerPrefab: one shop item.
+    /// </summary>
+    public static GameObject ShopItemPrefab()
+    {
+        if (shopItemPrefab == null)
+        {
+            shopItemPrefab = Engine.Prefab(() => ShopItemView("ShopItem"));
+        }
+        return shopItemPrefab;
+    }
+
+    /// <summary>
+    /// ShopManager.videoButtonPrefab: the item that plays the video, first in the list.
+    /// </summary>
+    public static GameObject ShopVideoButtonPrefab()
+    {
+        if (shopVideoButtonPrefab == null)
+        {
+            shopVideoButtonPrefab = Engine.Prefab(() => ShopItemView("ShopVideoButton"));
+        }
+        return shopVideoButtonPrefab;
+    }
+
+    /// <summary>
+    /// VideoRouletteManager.videoRewardRouletteCanvasPrefab.
+    /// </summary>
+    public static GameObject VideoRewardRouletteCanvasPrefab()
+    {
+        if (videoRewardRouletteCanvasPrefab == null)
+        {
+            videoRewardRouletteCanvasPrefab = Engine.Prefab(VideoRewardRouletteCanvasView);
+        }
+        return videoRewardRouletteCanvasPrefab;
+    }
+
+    /// <summary>
+    /// The whole item is the button, its first Text the item's name; the grid takes its size.
+    /// </summary>
+    private static GameObject ShopItemView(string name)
+    {
+        var root = new GameObject(name);
+        root.AddComponent<RectTransform>().sizeDelta = new Vector2(600f, 160f);
+        root.AddComponent<Image>();
+        var container = root.AddComponent<ScrollItemContainer>();
+        container.button = root.AddComponent<Button>();
+        container.button.onClick.AddListener(() => container.OnMainButtonClick());
+        container.mainImage = ShopImage(root, "MainImage");
+        container.mainText = ShopText(root, "MainText");
+        container.subText = ShopText(root, "SubText");
+        container.priceImage = ShopImage(root, "PriceImage");
+        container.priceText = ShopText(root, "PriceText");
+        container.attentionImage = ShopImage(root, "AttentionImage");
+        return root;
+    }
+
+    /// <summary>
+    /// One slot for each VideoRewardPointMaster row.
+    /// </summary>
+    private static GameObject VideoRewardRouletteCanvasView()
+    {
+        var root = new GameObject("VideoRewardRouletteCanvas");
+        root.AddComponent<Canvas>();
+        var canvas = root.AddComponent<VideoRewardRouletteCanvas>();
+        var table = new VideoRewardPointMasterTable();
+        table.Load();
+        for (int i = 0; i < table.All.Count; i++)
+        {
+            var slot = new GameObject("Slot" + (i + 1));
+            slot.transform.SetParent(root.transform, false);
+            canvas.selectImageObjList.Add(ShopImage(slot, "SelectImage").gameObject);
+            canvas.coinNumTextList.Add(ShopText(slot, "CoinNumText"));
+            canvas.perTextList.Add(ShopText(slot, "PerText"));
+        }
+        var closeButton = ShopButton(root, "roulette_close", "BUTTON_OK");
+        closeButton.onClick.AddListener(() => canvas.OnCloseButtonClick());
+        canvas.closeButton = closeButton.gameObject;
+        return root;
+    }
+
+    private static GameObject RewardDialogView()
+    {
+        var root = new GameObject("RewardDialog");
+        root.AddComponent<Canvas>();
+        var dialog = root.AddComponent<RewardDialog>();
+        dialog.titleText = ShopText(root, "TitleText");
+        dialog.resultText = ShopText(root, "ResultText");
+        var okButton = ShopButton(root, "reward_ok", "BUTTON_OK");
+        okButton.onClick.AddListener(() => dialog.OnButtonClick());
+        dialog.closeButton = okButton.gameObject;
+        dialog.baseUtScale = root.AddComponent<uTweenScale>();
+        dialog.baseUtScale.from = new Vector3(0.8f, 0.8f, 1f);
+        dialog.baseUtScale.to = Vector3.one;
+        dialog.baseUtScale.duration = 0.2f;
+        return root;
+    }
+
+    private static GameObject FishView()
+    {
+        var fish = EnvironmentView<EnvironmentRandomObj>("Fish", 0.5f, 1.5f);
+        fish.minX = -2f;
+        fish.maxX = 2f;
+        fish.minY = -1f;
+        fish.maxY = 3f;
+        return fish.gameObject;
+    }
+
+    private static GameObject CrabView()
+    {
+        var crab = EnvironmentView<EnvironmentPingPongObj>("Crab", 0.3f, 0.6f);
+        crab.posA = new Vector2(-2f, -3.5f);
+        crab.posB = new Vector2(2f, -3.5f);
+        return crab.gameObject;
+    }
+
+    private static GameObject JellyFishView()
+    {
+        var jellyFish = EnvironmentView<EnvironmentJellyFishObj>("JellyFish", 0.2f, 0.4f);
+        jellyFish.minX = -2f;
+        jellyFish.maxX = 2f;
+        jellyFish.minY = -2f;
+        jellyFish.maxY = 3f;
+        return jellyFish.gameObject;
+    }
+
+    /// <summary>
+    /// A Spine creature with its mover; the caller sets the mover's bounds.
+    /// </summary>
+    private static T EnvironmentView<T>(string name, float minSpeed, float maxSpeed) where T : EnvironmentObj
+    {
+        var root = new GameObject(name);
+        var mover = root.AddComponent<T>();
+        mover.skeletonAnimation = root.AddComponent<SkeletonAnimation>();
+        mover.waitAnimationName = "wait";
+        mover.moveAnimationName = "move";
+        mover.minSpeed = minSpeed;
+        mover.maxSpeed = maxSpeed;
+        mover.minWait = 1f;
+        mover.maxWait = 4f;
+        return mover;
+    }
+
+    /// <summary>
+    /// A button with a RectTransform and a child Text showing the key's words.
+    /// </summary>
+    private static Button ShopButton(GameObject parent, string name, string stringKey)
+    {
+        var buttonObj = new GameObject(name);
+        buttonObj.transform.SetParent(parent.transform, false);
+        buttonObj.AddComponent<RectTransform>();
+        buttonObj.AddComponent<Image>();
+        var label = ShopText(buttonObj, "Text");
+        label.gameObject.AddComponent<TextStringReplacer>().stringKey = stringKey;
+        return buttonObj.AddComponent<Button>();
+    }
+
+    private static Text ShopText(GameObject parent, string name)
+    {
+        var textObj = new GameObject(name);
+        textObj.transform.SetParent(parent.transform, false);
+        return textObj.AddComponent<Text>();
+    }
+
+    private static Image ShopImage(GameObject parent, string name)
+    {
+        var imageObj = new GameObject(name);
+        imageObj.transform.SetParent(parent.transform, false);
+        return imageObj.AddComponent<Image>();
+    }
+}

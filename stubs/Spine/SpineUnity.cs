@@ -1,0 +1,60 @@
+// Stand-in of the Spine Unity components (Spine.Unity: SkeletonAnimation, SkeletonGraphic, [SpineAnimation]):
+// plain renderer stand-ins that draw nothing and keep the skeleton's skin and its animation tracks.
+using System;
+using UnityEngine;
+
+namespace Spine.Unity {
+	public interface ISkeletonComponent {
+		Skeleton Skeleton { get; }
+	}
+
+	public interface IAnimationStateComponent {
+		AnimationState AnimationState { get; }
+	}
+
+	public class SkeletonAnimation : MonoBehaviour, ISkeletonComponent, IAnimationStateComponent {
+		readonly Skeleton skeleton = new Skeleton();
+		readonly AnimationState state = new AnimationState();
+
+		public Skeleton Skeleton {
+			get { return skeleton; }
+		}
+
+		public AnimationState AnimationState {
+			get { return state; }
+		}
+
+		void Update() {
+			state.Update(Time.deltaTime);
+		}
+	}
+
+	public class SkeletonGraphic : MonoBehaviour, ISkeletonComponent, IAnimationStateComponent {
+		readonly Skeleton skeleton = new Skeleton();
+		readonly AnimationState state = new AnimationState();
+
+		public Skeleton Skeleton {
+			get { return skeleton; }
+		}
+
+		public AnimationState AnimationState {
+			get { return state; }
+		}
+
+		void Update() {
+			state.Update(Time.deltaTime);
+		}
+	}
+
+	// Marks a field as naming an animation (an inspector picker in Unity).
+	[AttributeUsage(AttributeTargets.Field)]
+	public class SpineAnimation : Attribute {
+		public string startsWith;
+		public string dataField;
+
+		public SpineAnimation(string startsWith = "", string dataField = "") {
+			this.startsWith = startsWith;
+			this.dataField = dataField;
+		}
+	}
+}
