@@ -31,11 +31,20 @@ public static partial class Views
         dialog.buttonParentObj.transform.SetParent(root.transform, false);
         dialog.buttonPrefab = DialogButtonPrefab();
 
-        dialog.utScale = root.AddComponent<uTweenScale>();
-        dialog.utScale.from = new Vector3(0.8f, 0.8f, 1f);
-        dialog.utScale.to = Vector3.one;
-        dialog.utScale.duration = 0.2f;
+        dialog.utScale = PopTween(root);
         return root;
+    }
+
+    /// <summary>
+    /// The scale tween a dialog opens with (and closes with, played in reverse).
+    /// </summary>
+    private static uTweenScale PopTween(GameObject root)
+    {
+        var tween = root.AddComponent<uTweenScale>();
+        tween.from = new Vector3(0.8f, 0.8f, 1f);
+        tween.to = Vector3.one;
+        tween.duration = 0.2f;
+        return tween;
     }
 
     /// <summary>

@@ -25,6 +25,23 @@ public class LangManager : MonoBehaviour {
 		foreach (TextStringReplacer replacer in FindObjectsOfType<TextStringReplacer>()) {
 			replacer.Refresh();
 		}
+		// FindObjectsOfType passes over hidden panels (the shop once shown), so the Canvas is walked too.
+		RefreshTexts(GameObject.Find("Canvas").transform);
+		// The texts that their managers fill from the master: the day, the food and the BGM button.
+		FindObjectOfType<GrowManager>().updateDayText();
+		FoodManager.Instance.updateFoodText();
+		FindObjectOfType<ButtonManager>().bgmConfigButtonText.text = StringMasterManager.Instance.Get("BUTTON_BGM", FindObjectOfType<BgmManager>().GetCurrentBgmName());
 		UpdateLangButton(nextLangName);
+	}
+
+	private void RefreshTexts(Transform parent) {
+		if (!parent.gameObject.activeInHierarchy) {
+			foreach (TextStringReplacer replacer in parent.GetComponents<TextStringReplacer>()) {
+				replacer.Refresh();
+			}
+		}
+		for (int i = 0; i < parent.childCount; i++) {
+			RefreshTexts(parent.GetChild(i));
+		}
 	}
 }

@@ -380,6 +380,7 @@ public class SaveWrapper : SingletonMonoBehaviour<SaveWrapper> {
 			ES2.Delete(FOLDER_PATH + file);
 		}
 		ClearAllDic();
+		classHash.Clear();
 	}
 
 	static void ClearAllDic() {

@@ -24,10 +24,7 @@ public static partial class Views {
 		dialog.bodyTextOnly = ServerText(root, "BodyTextOnly");
 		ServerButton(root, "ok", "BUTTON_OK", () => dialog.OnButtonClick("ok"));
 		ServerButton(root, "close", null, () => dialog.OnButtonClick("close")).text = "×";
-		dialog.utScale = root.AddComponent<uTweenScale>();
-		dialog.utScale.from = new Vector3(0.8f, 0.8f, 1f);
-		dialog.utScale.to = Vector3.one;
-		dialog.utScale.duration = 0.2f;
+		dialog.utScale = PopTween(root);
 		return root;
 	}
 

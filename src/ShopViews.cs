@@ -98,6 +98,8 @@ public static partial class Views
         container.priceImage = ShopImage(root, "PriceImage");
         container.priceText = ShopText(root, "PriceText");
         container.attentionImage = ShopImage(root, "AttentionImage");
+        // Hidden until ShopManager shows it on an affordable item; the video button keeps it hidden.
+        container.attentionImage.gameObject.SetActive(false);
         return root;
     }
 
@@ -135,10 +137,7 @@ public static partial class Views
         var okButton = ShopButton(root, "reward_ok", "BUTTON_OK");
         okButton.onClick.AddListener(() => dialog.OnButtonClick());
         dialog.closeButton = okButton.gameObject;
-        dialog.baseUtScale = root.AddComponent<uTweenScale>();
-        dialog.baseUtScale.from = new Vector3(0.8f, 0.8f, 1f);
-        dialog.baseUtScale.to = Vector3.one;
-        dialog.baseUtScale.duration = 0.2f;
+        dialog.baseUtScale = PopTween(root);
         return root;
     }
 

@@ -4,15 +4,8 @@ using System;
 using UnityEngine;
 
 namespace Spine.Unity {
-	public interface ISkeletonComponent {
-		Skeleton Skeleton { get; }
-	}
-
-	public interface IAnimationStateComponent {
-		AnimationState AnimationState { get; }
-	}
-
-	public class SkeletonAnimation : MonoBehaviour, ISkeletonComponent, IAnimationStateComponent {
+	// What SkeletonAnimation and SkeletonGraphic share here: the skeleton and its animation state, advanced each frame.
+	public abstract class SkeletonComponent : MonoBehaviour {
 		readonly Skeleton skeleton = new Skeleton();
 		readonly AnimationState state = new AnimationState();
 
@@ -29,21 +22,10 @@ namespace Spine.Unity {
 		}
 	}
 
-	public class SkeletonGraphic : MonoBehaviour, ISkeletonComponent, IAnimationStateComponent {
-		readonly Skeleton skeleton = new Skeleton();
-		readonly AnimationState state = new AnimationState();
+	public class SkeletonAnimation : SkeletonComponent {
+	}
 
-		public Skeleton Skeleton {
-			get { return skeleton; }
-		}
-
-		public AnimationState AnimationState {
-			get { return state; }
-		}
-
-		void Update() {
-			state.Update(Time.deltaTime);
-		}
+	public class SkeletonGraphic : SkeletonComponent {
 	}
 
 	// Marks a field as naming an animation (an inspector picker in Unity).

@@ -1,0 +1,160 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+using uTools;
+using Xunit;
+
+public class TextAndDialogTests
+{
+	/// <summary>Opens a dialog through one of Dialog's forms, taps the label and gives what its callback got.</summary>
+	static bool? Answer(Action<Action<bool>> show, string label)
+	{
+		bool? answer = null;
+		show(result => answer = result);
+		TestGame.Tap(label);
+		Assert.Null(TestGame.Find<DefaultDialog>());
+		return answer;
+	}
+
+	[Fact]
+	public void ChoosingTheFirstEelBringsBothTutorialDialogsInTurn()
+	{
+		TestGame.Start();
+		TestGame.Tap("anago_chin");
+		Assert.True(TestGame.Shows("Garden Eel has arrived!"));
+		Assert.True(TestGame.Shows("Please take good care of Garden Eel."));
+		TestGame.Tap("OK");
+		Assert.False(TestGame.Shows("Garden Eel has arrived!"));
+		Assert.True(TestGame.Shows("Feed Garden Eel with the food button."));
+		TestGame.Tap("OK");
+		Assert.Null(TestGame.Find<DefaultDialog>());
+	}
+
+	[Fact]
+	public void QuitAsksInTheBodyAloneAndOnlyOkQuits()
+	{
+		TestGame.StartWithEel();
+		TestGame.Tap("menu");
+		TestGame.Tap("quit");
+		var dialog = TestGame.Find<DefaultDialog>();
+		Assert.Equal("Quit the app?", dialog.bodyText.text);
+		Assert.False(dialog.titleText.gameObject.activeSelf);
+		Assert.False(dialog.titleBaseImageObj.activeSelf);
+		TestGame.Tap("Cancel");
+		Assert.Null(TestGame.Find<DefaultDialog>());
+		Assert.False(Engine.QuitRequested);
+		TestGame.Tap("quit");
+		TestGame.Tap("OK");
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void AWrongTransferCodeShowsTheErrorAsATitleAlone()
+	{
+		TestGame.StartWithEel();
+		TestGame.Tap("menu");
+		TestGame.Tap("data_transfer_get");
+		TestGame.Find<InputField>().text = "nope";
+		TestGame.Tap("OK");
+		var dialog = TestGame.Find<DefaultDialog>();
+		Assert.Equal("That code is not valid.", dialog.titleText.text);
+		Assert.True(dialog.titleBaseImageObj.activeSelf);
+		Assert.False(dialog.bodyText.gameObject.activeSelf);
+		TestGame.Tap("OK");
+		Assert.Null(TestGame.Find<DefaultDialog>());
+	}
+
+	[Fact]
+	public void LangButtonSwitchesEveryTextAndTheChoiceIsKept()
+	{
+		TestGame.StartWithEel();
+		// The shop's texts were shown once before the switch, then hidden.
+		TestGame.Tap("shop");
+		TestGame.Tap("shop_close");
+		TestGame.Tap("menu");
+		TestGame.Tap("English");
+		foreach (string text in new[] { "チンアナゴ", "1日目", "ごはん 100%", "水かえ", "閉じる", "BGM：いつもの海", "日本語" }) {
+			Assert.True(TestGame.Shows(text), text);
+		}
+		// Dialogs opened afterwards and the shop read the new words.
+		TestGame.Tap("quit");
+		Assert.True(TestGame.Shows("アプリを終了しますか？"));
+		TestGame.Tap("キャンセル");
+		TestGame.Tap("menu_close");
+		TestGame.Tap("shop");
+		Assert.True(TestGame.Shows("水槽の生き物"));
+		Assert.True(TestGame.Shows("閉じる"));
+		Assert.False(TestGame.Shows("Close"));
+
+		TestGame.Start(fresh: false);
+		Assert.True(TestGame.Shows("チンアナゴ"));
+		TestGame.Tap("menu");
+		TestGame.Tap("日本語");
+		Assert.True(TestGame.Shows("Garden Eels"));
+		Assert.True(TestGame.Shows("English"));
+	}
+
+	[Fact]
+	public void EachFormGivesTrueForTheFirstButtonAndFalseForTheOther()
+	{
+		TestGame.Start();
+		Assert.True(Answer(done => Dialog.ShowTitleDialog("T", done), "OK"));
+		Assert.True(Answer(done => Dialog.ShowNormalDialog("T", "B", done), "OK"));
+		Assert.True(Answer(done => Dialog.ShowSelectDialog("B", done), "OK"));
+		Assert.True(Answer(done => Dialog.ShowSelectDialog("T", "B", done), "OK"));
+		Assert.False(Answer(done => Dialog.ShowSelectDialog("T", "B", done), "Cancel"));
+		Assert.True(Answer(done => Dialog.ShowSelectDialog("T", "B", "Rate it", "Not now", done), "Rate it"));
+		Assert.False(Answer(done => Dialog.ShowSelectDialog("T", "B", "Rate it", "Not now", done), "Not now"));
+		Assert.True(Answer(done => Dialog.ShowSingleButtonDialog("T", "B", "Go", done), "Go"));
+		// Without a callback the click only closes the dialog.
+		Assert.Null(Answer(done => Dialog.ShowNormalDialog("T", "B"), "OK"));
+	}
+
+	[Fact]
+	public void SetButtonTweenTweensTheButtonAtTheIndexAndSkipsAnIndexOutOfRange()
+	{
+		TestGame.Start();
+		var dialog = DefaultDialog.CreateInstance();
+		dialog.SetDataOkCancelDialog("T", "B");
+		// Made from the end of the list: index 0 is OK ("2"), index 1 Cancel ("1").
+		dialog.SetButtonTween(1);
+		dialog.SetButtonTween(2);
+		var buttons = dialog.buttonParentObj.transform;
+		Assert.Equal("1", buttons.GetChild(1).name);
+		Assert.NotNull(buttons.GetChild(1).gameObject.GetComponent<uTweenScale>());
+		Assert.Null(buttons.GetChild(0).gameObject.GetComponent<uTweenScale>());
+	}
+
+	[Fact]
+	public void GetFillsTheArgsInTheCurrentLanguageAndGivesAnUnknownKeyBack()
+	{
+		TestGame.Fresh();
+		var strings = StringMasterManager.Instance;
+		Assert.Equal("Day 7", strings.Get("UI_DAY", 7));
+		Assert.Equal("Day 30 with Eel is coming soon!", strings.Get("NOTIFICATION_ANNIVERSARY_DAY", "Eel", "30"));
+		Assert.Equal("The data of Eel is back. Raised since 2020/01/02.", strings.Get("DIALOG_DATA_INPUT_DONE", new string[] { "Eel", "2020/01/02" }));
+		Assert.Equal("Garden Eels", strings.Get("APP_TITLE_SHORT", (string[])null));
+		Assert.Equal("Day {0}", strings.Get("UI_DAY"));
+		Assert.Equal("NO_SUCH_KEY", strings.Get("NO_SUCH_KEY", 1));
+		strings.SetCurrentLangName("ja");
+		Assert.Equal("7日目", strings.Get("UI_DAY", 7));
+	}
+
+	[Fact]
+	public void LanguageIsTheChosenOneElseJapaneseOnAJapaneseDeviceElseEnglish()
+	{
+		TestGame.Fresh();
+		var strings = StringMasterManager.Instance;
+		Assert.Equal("en", strings.GetCurrentLangName());
+		var culture = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("ja-JP");
+		try {
+			Assert.Equal("ja", strings.GetCurrentLangName());
+			strings.SetCurrentLangName("en");
+			Assert.Equal("en", strings.GetCurrentLangName());
+		} finally {
+			CultureInfo.CurrentUICulture = culture;
+		}
+	}
+}
