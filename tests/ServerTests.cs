@@ -89,8 +89,12 @@ public class ServerTests
 	{
 		TestGame.StartWithEel();
 		TypeCode("NOSUCH99");
-		Assert.True(TestGame.Shows("That code is not valid."));
+		// The error stands in the title alone: the body is hidden.
+		var dialog = TestGame.Find<DefaultDialog>();
+		Assert.Equal("That code is not valid.", dialog.titleText.text);
+		Assert.False(dialog.bodyText.gameObject.activeSelf);
 		TestGame.Tap("OK");
+		Assert.Null(TestGame.Find<DefaultDialog>());
 		TypeCode("");
 		Assert.True(TestGame.Shows("That code is not valid."));
 		Assert.Equal("anago_chin", PlayerManager.Instance.GetFirstPlayerType());

@@ -62,7 +62,11 @@ public class StartTests
 		TestGame.StartWithEel();
 		TestGame.Tap("menu");
 		TestGame.Tap("quit");
-		Assert.True(TestGame.Shows("Quit the app?"));
+		// The question stands in the body alone: the title and its base are hidden.
+		var dialog = TestGame.Find<DefaultDialog>();
+		Assert.Equal("Quit the app?", dialog.bodyText.text);
+		Assert.False(dialog.titleText.gameObject.activeSelf);
+		Assert.False(dialog.titleBaseImageObj.activeSelf);
 		TestGame.Tap("Cancel");
 		Assert.False(Engine.QuitRequested);
 		Assert.DoesNotContain(Engine.DeviceLines, l => l.StartsWith("device: notification in"));

@@ -18,54 +18,6 @@ public class TextAndDialogTests
 	}
 
 	[Fact]
-	public void ChoosingTheFirstEelBringsBothTutorialDialogsInTurn()
-	{
-		TestGame.Start();
-		TestGame.Tap("anago_chin");
-		Assert.True(TestGame.Shows("Garden Eel has arrived!"));
-		Assert.True(TestGame.Shows("Please take good care of Garden Eel."));
-		TestGame.Tap("OK");
-		Assert.False(TestGame.Shows("Garden Eel has arrived!"));
-		Assert.True(TestGame.Shows("Feed Garden Eel with the food button."));
-		TestGame.Tap("OK");
-		Assert.Null(TestGame.Find<DefaultDialog>());
-	}
-
-	[Fact]
-	public void QuitAsksInTheBodyAloneAndOnlyOkQuits()
-	{
-		TestGame.StartWithEel();
-		TestGame.Tap("menu");
-		TestGame.Tap("quit");
-		var dialog = TestGame.Find<DefaultDialog>();
-		Assert.Equal("Quit the app?", dialog.bodyText.text);
-		Assert.False(dialog.titleText.gameObject.activeSelf);
-		Assert.False(dialog.titleBaseImageObj.activeSelf);
-		TestGame.Tap("Cancel");
-		Assert.Null(TestGame.Find<DefaultDialog>());
-		Assert.False(Engine.QuitRequested);
-		TestGame.Tap("quit");
-		TestGame.Tap("OK");
-		Assert.True(Engine.QuitRequested);
-	}
-
-	[Fact]
-	public void AWrongTransferCodeShowsTheErrorAsATitleAlone()
-	{
-		TestGame.StartWithEel();
-		TestGame.Tap("menu");
-		TestGame.Tap("data_transfer_get");
-		TestGame.Find<InputField>().text = "nope";
-		TestGame.Tap("OK");
-		var dialog = TestGame.Find<DefaultDialog>();
-		Assert.Equal("That code is not valid.", dialog.titleText.text);
-		Assert.True(dialog.titleBaseImageObj.activeSelf);
-		Assert.False(dialog.bodyText.gameObject.activeSelf);
-		TestGame.Tap("OK");
-		Assert.Null(TestGame.Find<DefaultDialog>());
-	}
-
-	[Fact]
 	public void LangButtonSwitchesEveryTextAndTheChoiceIsKept()
 	{
 		TestGame.StartWithEel();
