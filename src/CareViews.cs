@@ -54,21 +54,10 @@ public static partial class Views {
 		var root = new GameObject("PlayerSelectPanel");
 		root.AddComponent<Canvas>();
 		root.AddComponent<Image>();
-		CareText(root, "TitleText", "UI_PLAYER_SELECT");
+		SceneText(root, "TitleText", null, "UI_PLAYER_SELECT");
 		foreach (string kind in PlayerManager.PLAYER_KINDS) {
-			var buttonObj = new GameObject(kind);
-			buttonObj.transform.SetParent(root.transform, false);
-			buttonObj.AddComponent<Image>();
-			buttonObj.AddComponent<Button>().onClick.AddListener(() => PlayerManager.Instance.SelectPlayer(kind));
-			CareText(buttonObj, "Text", "PLAYER_NAME_" + kind.ToUpper());
+			SceneButton(root, kind, null, "PLAYER_NAME_" + kind.ToUpper()).onClick.AddListener(() => PlayerManager.Instance.SelectPlayer(kind));
 		}
 		return root;
-	}
-
-	private static void CareText(GameObject parent, string name, string stringKey) {
-		var textObj = new GameObject(name);
-		textObj.transform.SetParent(parent.transform, false);
-		textObj.AddComponent<Text>();
-		textObj.AddComponent<TextStringReplacer>().stringKey = stringKey;
 	}
 }

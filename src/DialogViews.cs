@@ -20,15 +20,12 @@ public static partial class Views
         root.AddComponent<Canvas>();
         var dialog = root.AddComponent<DefaultDialog>();
 
-        var titleBase = new GameObject("TitleBase");
-        titleBase.AddComponent<Image>();
-        titleBase.transform.SetParent(root.transform, false);
-        dialog.titleBaseImageObj = titleBase;
-        dialog.titleText = DialogText(root, "TitleText");
-        dialog.bodyText = DialogText(root, "BodyText");
+        dialog.titleBaseImageObj = SceneObject(root, "TitleBase");
+        dialog.titleBaseImageObj.AddComponent<Image>();
+        dialog.titleText = SceneText(root, "TitleText", null, null);
+        dialog.bodyText = SceneText(root, "BodyText", null, null);
 
-        dialog.buttonParentObj = new GameObject("Buttons");
-        dialog.buttonParentObj.transform.SetParent(root.transform, false);
+        dialog.buttonParentObj = SceneObject(root, "Buttons");
         dialog.buttonPrefab = DialogButtonPrefab();
 
         dialog.utScale = PopTween(root);
@@ -59,17 +56,10 @@ public static partial class Views
                 var button = new GameObject("Button");
                 button.AddComponent<Image>();
                 button.AddComponent<Button>();
-                DialogText(button, "Text");
+                SceneText(button, "Text", null, null);
                 return button;
             });
         }
         return dialogButtonPrefab;
-    }
-
-    private static Text DialogText(GameObject parent, string name)
-    {
-        var textObj = new GameObject(name);
-        textObj.transform.SetParent(parent.transform, false);
-        return textObj.AddComponent<Text>();
     }
 }

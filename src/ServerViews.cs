@@ -1,7 +1,5 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
-using uTools;
 
 /// <summary>
 /// The views of the server notice and the data transfer, built in code where Unity would load prefabs.
@@ -17,13 +15,11 @@ public static partial class Views {
 		var root = new GameObject("ServerNoticeDialog");
 		root.AddComponent<Canvas>();
 		var dialog = root.AddComponent<ServerNoticeDialog>();
-		var rawImageObj = new GameObject("RawImage");
-		rawImageObj.transform.SetParent(root.transform, false);
-		dialog.rawImage = rawImageObj.AddComponent<RawImage>();
-		dialog.bodyTextWithImage = ServerText(root, "BodyTextWithImage");
-		dialog.bodyTextOnly = ServerText(root, "BodyTextOnly");
-		ServerButton(root, "ok", "BUTTON_OK", () => dialog.OnButtonClick("ok"));
-		ServerButton(root, "close", null, () => dialog.OnButtonClick("close")).text = "×";
+		dialog.rawImage = SceneObject(root, "RawImage").AddComponent<RawImage>();
+		dialog.bodyTextWithImage = SceneText(root, "BodyTextWithImage", null, null);
+		dialog.bodyTextOnly = SceneText(root, "BodyTextOnly", null, null);
+		SceneButton(root, "ok", null, "BUTTON_OK").onClick.AddListener(() => dialog.OnButtonClick("ok"));
+		SceneButton(root, "close", "×", null).onClick.AddListener(() => dialog.OnButtonClick("close"));
 		dialog.utScale = PopTween(root);
 		return root;
 	}
@@ -34,37 +30,14 @@ public static partial class Views {
 				var root = new GameObject("DataTransferCodeInputPanel");
 				root.AddComponent<Image>();
 				var panel = root.AddComponent<DataTransferCodeInputPanel>();
-				ServerText(root, "TitleText").gameObject.AddComponent<TextStringReplacer>().stringKey = "UI_DATA_INPUT_TITLE";
-				var inputObj = new GameObject("InputField");
-				inputObj.transform.SetParent(root.transform, false);
-				panel.inputField = inputObj.AddComponent<InputField>();
+				SceneText(root, "TitleText", null, "UI_DATA_INPUT_TITLE");
+				panel.inputField = SceneObject(root, "InputField").AddComponent<InputField>();
 				panel.inputField.onValueChanged.AddListener(value => panel.OnTextChange());
-				ServerButton(root, "ok", "BUTTON_OK", () => panel.OnButtonClick("ok"));
-				ServerButton(root, "cancel", "BUTTON_CANCEL", () => panel.OnButtonClick("cancel"));
+				SceneButton(root, "ok", null, "BUTTON_OK").onClick.AddListener(() => panel.OnButtonClick("ok"));
+				SceneButton(root, "cancel", null, "BUTTON_CANCEL").onClick.AddListener(() => panel.OnButtonClick("cancel"));
 				return root;
 			});
 		}
 		return dataTransferCodeInputPanelPrefab;
-	}
-
-	private static Text ServerText(GameObject parent, string name) {
-		var textObj = new GameObject(name);
-		textObj.transform.SetParent(parent.transform, false);
-		return textObj.AddComponent<Text>();
-	}
-
-	/// <summary>
-	/// A button named as the code expects, with a child Text as its label (from the string master when a key is given).
-	/// </summary>
-	private static Text ServerButton(GameObject parent, string name, string labelKey, Action onClick) {
-		var buttonObj = new GameObject(name);
-		buttonObj.transform.SetParent(parent.transform, false);
-		buttonObj.AddComponent<Image>();
-		buttonObj.AddComponent<Button>().onClick.AddListener(() => onClick());
-		var label = ServerText(buttonObj, "Text");
-		if (labelKey != null) {
-			label.gameObject.AddComponent<TextStringReplacer>().stringKey = labelKey;
-		}
-		return label;
 	}
 }

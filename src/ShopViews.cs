@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
-using uTools;
 
 /// <summary>
 /// The shop's and the rewards' views, built in code where Unity would load their prefabs:
@@ -34,14 +33,12 @@ public static partial class Views
         var panel = root.AddComponent<ScrollMenuPanel>();
         panel.scrollItemContainerPrefab = ShopItemPrefab();
 
-        var scrollView = new GameObject("ScrollView");
-        scrollView.transform.SetParent(root.transform, false);
+        var scrollView = SceneObject(root, "ScrollView");
         panel.scrollRect = scrollView.AddComponent<ScrollRect>();
-        panel.contentNodeObj = new GameObject("Content");
-        panel.contentNodeObj.transform.SetParent(scrollView.transform, false);
+        panel.contentNodeObj = SceneObject(scrollView, "Content");
         panel.gridLayoutGroup = panel.contentNodeObj.AddComponent<GridLayoutGroup>();
 
-        ShopButton(root, "shop_close", "BUTTON_CLOSE").onClick.AddListener(() => panel.Hide());
+        SceneButton(root, "shop_close", null, "BUTTON_CLOSE").onClick.AddListener(() => panel.Hide());
         return panel;
     }
 
@@ -93,10 +90,10 @@ public static partial class Views
         container.button = root.AddComponent<Button>();
         container.button.onClick.AddListener(() => container.OnMainButtonClick());
         container.mainImage = ShopImage(root, "MainImage");
-        container.mainText = ShopText(root, "MainText");
-        container.subText = ShopText(root, "SubText");
+        container.mainText = SceneText(root, "MainText", null, null);
+        container.subText = SceneText(root, "SubText", null, null);
         container.priceImage = ShopImage(root, "PriceImage");
-        container.priceText = ShopText(root, "PriceText");
+        container.priceText = SceneText(root, "PriceText", null, null);
         container.attentionImage = ShopImage(root, "AttentionImage");
         // Hidden until ShopManager shows it on an affordable item; the video button keeps it hidden.
         container.attentionImage.gameObject.SetActive(false);
@@ -115,13 +112,14 @@ public static partial class Views
         table.Load();
         for (int i = 0; i < table.All.Count; i++)
         {
-            var slot = new GameObject("Slot" + (i + 1));
-            slot.transform.SetParent(root.transform, false);
+            var slot = SceneObject(root, "Slot" + (i + 1));
             canvas.selectImageObjList.Add(ShopImage(slot, "SelectImage").gameObject);
-            canvas.coinNumTextList.Add(ShopText(slot, "CoinNumText"));
-            canvas.perTextList.Add(ShopText(slot, "PerText"));
+            canvas.coinNumTextList.Add(SceneText(slot, "CoinNumText", null, null));
+            canvas.perTextList.Add(SceneText(slot, "PerText", null, null));
         }
-        var closeButton = ShopButton(root, "roulette_close", "BUTTON_OK");
+        var closeButton = SceneButton(root, "roulette_close", null, "BUTTON_OK");
+        // The roulette pops it in through its RectTransform when it stops.
+        closeButton.gameObject.AddComponent<RectTransform>();
         closeButton.onClick.AddListener(() => canvas.OnCloseButtonClick());
         canvas.closeButton = closeButton.gameObject;
         return root;
@@ -132,9 +130,9 @@ public static partial class Views
         var root = new GameObject("RewardDialog");
         root.AddComponent<Canvas>();
         var dialog = root.AddComponent<RewardDialog>();
-        dialog.titleText = ShopText(root, "TitleText");
-        dialog.resultText = ShopText(root, "ResultText");
-        var okButton = ShopButton(root, "reward_ok", "BUTTON_OK");
+        dialog.titleText = SceneText(root, "TitleText", null, null);
+        dialog.resultText = SceneText(root, "ResultText", null, null);
+        var okButton = SceneButton(root, "reward_ok", null, "BUTTON_OK");
         okButton.onClick.AddListener(() => dialog.OnButtonClick());
         dialog.closeButton = okButton.gameObject;
         dialog.baseUtScale = PopTween(root);
@@ -186,31 +184,8 @@ public static partial class Views
         return mover;
     }
 
-    /// <summary>
-    /// A button with a RectTransform and a child Text showing the key's words.
-    /// </summary>
-    private static Button ShopButton(GameObject parent, string name, string stringKey)
-    {
-        var buttonObj = new GameObject(name);
-        buttonObj.transform.SetParent(parent.transform, false);
-        buttonObj.AddComponent<RectTransform>();
-        buttonObj.AddComponent<Image>();
-        var label = ShopText(buttonObj, "Text");
-        label.gameObject.AddComponent<TextStringReplacer>().stringKey = stringKey;
-        return buttonObj.AddComponent<Button>();
-    }
-
-    private static Text ShopText(GameObject parent, string name)
-    {
-        var textObj = new GameObject(name);
-        textObj.transform.SetParent(parent.transform, false);
-        return textObj.AddComponent<Text>();
-    }
-
     private static Image ShopImage(GameObject parent, string name)
     {
-        var imageObj = new GameObject(name);
-        imageObj.transform.SetParent(parent.transform, false);
-        return imageObj.AddComponent<Image>();
+        return SceneObject(parent, name).AddComponent<Image>();
     }
 }

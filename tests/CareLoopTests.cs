@@ -35,11 +35,13 @@ public class CareLoopTests
 	}
 
 	[Fact]
-	public void FoodFallsAndTheEelEatsIt()
+	public void DaysCountFromTheFirstSaveAndFoodFallsAndTheEelEatsIt()
 	{
 		TestGame.StartWithEel();
 		Age(Eat, 1);
+		Age(First, 10);
 		TestGame.Start(fresh: false);
+		Assert.True(TestGame.Shows("Day 11"));
 		Assert.True(TestGame.Shows("Food 50%"));
 		TestGame.Tap("food");
 		Assert.True(TestGame.Find<Food>() != null);
@@ -61,15 +63,6 @@ public class CareLoopTests
 		TestGame.Tap("water");
 		Assert.Equal(100, water.GetWaterQuality());
 		Assert.InRange(water.waterImage.color.a, 0f, 0.01f);
-	}
-
-	[Fact]
-	public void DaysCountFromTheFirstSave()
-	{
-		TestGame.StartWithEel();
-		Age(First, 10);
-		TestGame.Start(fresh: false);
-		Assert.True(TestGame.Shows("Day 11"));
 	}
 
 	[Fact]

@@ -22,7 +22,6 @@ public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 }
 
 public class LocalNotificationTemplate {
-	public int id;
 	public string title;
 	public string message;
 	public int delaySeconds;
@@ -30,21 +29,18 @@ public class LocalNotificationTemplate {
 
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager> {
 	readonly List<LocalNotificationTemplate> scheduled = new List<LocalNotificationTemplate>();
-	int lastId;
 
 	public IReadOnlyList<LocalNotificationTemplate> ScheduledNotifications {
 		get { return scheduled; }
 	}
 
-	public int ScheduleLocalNotification(string title, string message, int seconds) {
+	public void ScheduleLocalNotification(string title, string message, int seconds) {
 		var notification = new LocalNotificationTemplate();
-		notification.id = ++lastId;
 		notification.title = title;
 		notification.message = message;
 		notification.delaySeconds = seconds;
 		scheduled.Add(notification);
 		Engine.Device("device: notification in " + seconds + "s: " + title + ": " + message);
-		return notification.id;
 	}
 
 	public void CancelAllLocalNotifications() {

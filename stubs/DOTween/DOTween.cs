@@ -33,7 +33,7 @@ namespace DG.Tweening {
 			} else {
 				eased = t * (2f - t);
 			}
-			target.localScale = new Vector3(from.x + (to.x - from.x) * eased, from.y + (to.y - from.y) * eased, from.z + (to.z - from.z) * eased);
+			target.localScale = from + (to - from) * eased;
 			return t >= 1f;
 		}
 	}

@@ -59,11 +59,7 @@ public static class ES2 {
 		if (!Directory.Exists(fullPath)) {
 			return new string[0];
 		}
-		var names = new List<string>();
-		foreach (string file in Directory.GetFiles(fullPath)) {
-			names.Add(Path.GetFileName(file));
-		}
-		return names.ToArray();
+		return Array.ConvertAll(Directory.GetFiles(fullPath), Path.GetFileName);
 	}
 
 	static string FullPath(string path) {

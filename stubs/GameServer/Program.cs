@@ -50,9 +50,9 @@ public static class Program {
 		// Through a proxy the target is absolute ("http://notice.example/..."); directly it is "/...".
 		var uri = new Uri(new Uri("http://127.0.0.1/"), requestLine.Split(' ')[1]);
 		var query = ParseQuery(uri.Query);
-		int status = 200;
 		string contentType = "application/json; charset=utf-8";
-		byte[] body;
+		byte[] body = null;
+		string missing = "not found";
 		switch (uri.AbsolutePath) {
 		case "/":
 			body = File.ReadAllBytes(noticesPath);
@@ -67,7 +67,6 @@ public static class Program {
 				{ "type", query.GetValueOrDefault("type", "") },
 				{ "date_text", query.GetValueOrDefault("date_text", "") },
 				{ "name", query.GetValueOrDefault("name", "") },
-				{ "user_id", query.GetValueOrDefault("user_id", "") },
 			};
 			body = JsonSerializer.SerializeToUtf8Bytes(new Dictionary<string, string> {
 				{ "title", "Data transfer code" },
@@ -78,20 +77,17 @@ public static class Program {
 		case "/dataTransfer_get":
 			Dictionary<string, string> values;
 			if (transfers.TryGetValue(query.GetValueOrDefault("code", ""), out values)) {
-				body = JsonSerializer.SerializeToUtf8Bytes(new Dictionary<string, string> {
-					{ "type", values["type"] }, { "date_text", values["date_text"] }, { "name", values["name"] },
-				});
+				body = JsonSerializer.SerializeToUtf8Bytes(values);
 			} else {
-				status = 404;
-				contentType = "text/plain";
-				body = Encoding.UTF8.GetBytes("error: unknown code");
+				missing = "unknown code";
 			}
 			break;
-		default:
+		}
+		int status = 200;
+		if (body == null) {
 			status = 404;
 			contentType = "text/plain";
-			body = Encoding.UTF8.GetBytes("error: not found");
-			break;
+			body = Encoding.UTF8.GetBytes("error: " + missing);
 		}
 		Console.WriteLine(requestLine + " -> " + status);
 		string head = "HTTP/1.1 " + status + (status == 200 ? " OK" : " Not Found") + "\r\nContent-Type: " + contentType

@@ -15,8 +15,6 @@ namespace Spine {
 		public int TrackIndex { get; internal set; }
 		public Animation Animation { get; internal set; }
 		public bool Loop { get; internal set; }
-		// Seconds played, advanced by the owner's Update at timeScale speed.
-		public float TrackTime { get; internal set; }
 		public float timeScale = 1f;
 	}
 
@@ -39,14 +37,6 @@ namespace Spine {
 			entry.Loop = loop;
 			tracks[trackIndex] = entry;
 			return entry;
-		}
-
-		public void Update(float delta) {
-			foreach (TrackEntry entry in tracks) {
-				if (entry != null) {
-					entry.TrackTime += delta * entry.timeScale;
-				}
-			}
 		}
 	}
 

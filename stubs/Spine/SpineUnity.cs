@@ -4,22 +4,10 @@ using System;
 using UnityEngine;
 
 namespace Spine.Unity {
-	// What SkeletonAnimation and SkeletonGraphic share here: the skeleton and its animation state, advanced each frame.
+	// What SkeletonAnimation and SkeletonGraphic share here: the skeleton and its animation state.
 	public abstract class SkeletonComponent : MonoBehaviour {
-		readonly Skeleton skeleton = new Skeleton();
-		readonly AnimationState state = new AnimationState();
-
-		public Skeleton Skeleton {
-			get { return skeleton; }
-		}
-
-		public AnimationState AnimationState {
-			get { return state; }
-		}
-
-		void Update() {
-			state.Update(Time.deltaTime);
-		}
+		public Skeleton Skeleton { get; } = new Skeleton();
+		public AnimationState AnimationState { get; } = new AnimationState();
 	}
 
 	public class SkeletonAnimation : SkeletonComponent {

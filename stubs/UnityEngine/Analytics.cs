@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Analytics {
 	public static class Analytics {
-		// Every event so far, as its device line reads after "device: analytics ".
-		public static readonly List<string> RecordedEvents = new List<string>();
-
 		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) {
 			string line = "custom " + customEventName;
 			if (eventData != null) {
@@ -21,7 +18,6 @@ namespace UnityEngine.Analytics {
 		}
 
 		static void Record(string line) {
-			RecordedEvents.Add(line);
 			Engine.Device("device: analytics " + line);
 		}
 	}

@@ -16,9 +16,6 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		// A 1 x 1 black PNG: what a screenshot is without a screen.
-		const string BlankPng = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGNgYGAAAAAEAAH2FzhVAAAAAElFTkSuQmCC";
-
 		public static string identifier { get { return "jp.co.garverel.chinanago"; } }
 		public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), identifier);
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
@@ -40,7 +37,8 @@ namespace UnityEngine {
 		public static void CaptureScreenshot(string filename) {
 			var path = Path.Combine(persistentDataPath, filename);
 			Directory.CreateDirectory(persistentDataPath);
-			File.WriteAllBytes(path, Convert.FromBase64String(BlankPng));
+			// A 1 x 1 black PNG: what a screenshot is without a screen.
+			File.WriteAllBytes(path, new Texture2D(1, 1).EncodeToPNG());
 			Engine.Device("device: screenshot " + path);
 		}
 	}

@@ -1,6 +1,4 @@
 // Stand-in of the Unity engine's Component for running the game's scripts outside Unity.
-using System;
-
 namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
@@ -8,7 +6,6 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 	}

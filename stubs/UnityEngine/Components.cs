@@ -9,7 +9,6 @@ namespace UnityEngine {
 	}
 
 	public class SpriteRenderer : Renderer {
-		public Color color = Color.white;
 	}
 
 	public class MeshRenderer : Renderer {

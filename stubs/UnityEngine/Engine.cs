@@ -80,23 +80,16 @@ namespace UnityEngine {
 					behaviour.Send("Start");
 				}
 			}
-			foreach (var behaviour in Behaviours()) {
-				if (behaviour.started && behaviour.enabled && behaviour.Live) {
-					behaviour.Send("Update");
-				}
-			}
+			SendToStarted("Update");
 			StepCoroutines(false);
 			GuiLines.Clear();
-			foreach (var behaviour in Behaviours()) {
-				if (behaviour.started && behaviour.enabled && behaviour.Live) {
-					behaviour.Send("OnGUI");
-				}
-			}
+			SendToStarted("OnGUI");
 			StepCoroutines(true);
-			var due = destroys.Where(d => Time.Reached(d.time)).ToArray();
-			destroys.RemoveAll(d => Time.Reached(d.time));
-			foreach (var d in due) {
-				DestroyNow(d.target);
+			foreach (var d in destroys.ToArray()) {
+				if (Time.Reached(d.time)) {
+					destroys.Remove(d);
+					DestroyNow(d.target);
+				}
 			}
 			inFrame = false;
 			LoadPendingScene();
@@ -192,6 +185,14 @@ namespace UnityEngine {
 			behaviour.Send("Awake");
 		}
 
+		static void SendToStarted(string message) {
+			foreach (var behaviour in Behaviours()) {
+				if (behaviour.started && behaviour.enabled && behaviour.Live) {
+					behaviour.Send(message);
+				}
+			}
+		}
+
 		static MonoBehaviour[] Behaviours() {
 			return Objects.ToArray().SelectMany(o => o.GetComponents<MonoBehaviour>()).ToArray();
 		}
@@ -207,8 +208,8 @@ namespace UnityEngine {
 			return coroutine;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> match) {
-			foreach (var coroutine in Coroutines.Where(c => c.owner == owner && match(c)).ToArray()) {
+		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine) {
+			foreach (var coroutine in Coroutines.Where(c => c.owner == owner && c.routine == routine).ToArray()) {
 				coroutine.Finish();
 			}
 		}

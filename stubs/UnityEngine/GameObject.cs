@@ -10,7 +10,6 @@ namespace UnityEngine {
 		internal Func<GameObject> builder;
 		bool active = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform { gameObject = this };

@@ -17,8 +17,7 @@ namespace UnityEngine {
 		internal bool Live { get { return this && gameObject.activeInHierarchy; } }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
 
 		public static void print(object message) { Debug.Log(message); }
 
@@ -43,16 +42,14 @@ namespace UnityEngine {
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class Coroutine {
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
 		internal bool done, endOfFrame;

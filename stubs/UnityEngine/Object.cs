@@ -43,7 +43,6 @@ namespace UnityEngine {
 			var copy = Engine.Build(gameObject.builder, gameObject.name + "(Clone)");
 			return original is Component component ? (T)(Object)copy.GetComponent(component.GetType()) : (T)(Object)copy;
 		}
-		public static Object Instantiate(Object original) { return Instantiate<Object>(original); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }

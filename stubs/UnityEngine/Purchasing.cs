@@ -1,6 +1,6 @@
 // Billing stand-in of Unity IAP (UnityEngine.Purchasing and .Security): it answers unpaid. Initialize reports
-// PurchasingUnavailable and nothing is ever bought, unless a test's own call sets UnityPurchasing.TestStoreAvailable
-// (the store then opens with the configured products) and UnityPurchasing.TestPurchaseApproved (a purchase then goes through).
+// PurchasingUnavailable and nothing is ever bought; a test's own call may set UnityPurchasing.TestStoreAvailable
+// (the store then opens with the configured products and declines every purchase).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,14 +24,11 @@ namespace UnityEngine.Purchasing {
 		ProductUnavailable,
 		SignatureInvalid,
 		UserCancelled,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
+		PaymentDeclined
 	}
 
 	public enum PurchaseProcessingResult {
-		Complete,
-		Pending
+		Complete
 	}
 
 	public interface IPurchasingModule {
@@ -107,7 +104,6 @@ namespace UnityEngine.Purchasing {
 		public ProductDefinition definition;
 		public bool availableToPurchase;
 		public bool hasReceipt;
-		public string receipt;
 	}
 
 	public class ProductCollection {
@@ -130,7 +126,7 @@ namespace UnityEngine.Purchasing {
 			this.module = module;
 		}
 
-		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) {
+		public static ConfigurationBuilder Instance(IPurchasingModule first) {
 			return new ConfigurationBuilder((StandardPurchasingModule)first);
 		}
 
@@ -148,9 +144,8 @@ namespace UnityEngine.Purchasing {
 	}
 
 	public static class UnityPurchasing {
-		// Test hooks: only a test's own call sets them.
+		// Test hook: only a test's own call sets it.
 		public static bool TestStoreAvailable;
-		public static bool TestPurchaseApproved;
 
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) {
 			if (!TestStoreAvailable) {
@@ -173,14 +168,9 @@ namespace UnityEngine.Purchasing {
 			products.all = definitions.ConvertAll(definition => new Product { definition = definition, availableToPurchase = true }).ToArray();
 		}
 
+		// The stand-in answers unpaid.
 		public void InitiatePurchase(Product product, string payload) {
-			if (!UnityPurchasing.TestPurchaseApproved) {
-				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-				return;
-			}
-			product.hasReceipt = true;
-			product.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"" + Guid.NewGuid() + "\",\"Payload\":\"" + payload + "\"}";
-			listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+			listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 		}
 
 		public T GetExtension<T>() where T : IStoreExtension {

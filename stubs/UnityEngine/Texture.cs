@@ -17,6 +17,8 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Texture {
+		static readonly byte[] pngSignature = { 137, 80, 78, 71, 13, 10, 26, 10 };
+
 		// RGB, 3 bytes a pixel, rows from the bottom up as in Unity.
 		byte[] pixels;
 
@@ -68,7 +70,7 @@ namespace UnityEngine {
 			header[8] = 8; // bits a channel
 			header[9] = 2; // RGB
 			MemoryStream png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+			png.Write(pngSignature);
 			WriteChunk(png, "IHDR", header);
 			WriteChunk(png, "IDAT", compressed.ToArray());
 			WriteChunk(png, "IEND", new byte[0]);
@@ -101,8 +103,7 @@ namespace UnityEngine {
 		// Takes the size from a PNG's header; the image itself is not decoded, the texture is left blank.
 		// False, and the texture unchanged, when the data is not a PNG.
 		public bool LoadImage(byte[] data) {
-			byte[] signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
-			if (data == null || data.Length < 24 || !data.AsSpan(0, 8).SequenceEqual(signature)
+			if (data == null || data.Length < 24 || !data.AsSpan(0, 8).SequenceEqual(pngSignature)
 				|| Encoding.ASCII.GetString(data, 12, 4) != "IHDR") {
 				return false;
 			}

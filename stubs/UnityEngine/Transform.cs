@@ -16,11 +16,10 @@ namespace UnityEngine {
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentTransform; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		public void SetParent(Transform parent) { SetParent(parent, true); }
 		public void SetParent(Transform parent, bool worldPositionStays) {
 			var world = position;
 			parentTransform?.children.Remove(this);

@@ -12,7 +12,6 @@ namespace UnityEngine {
 		string failure;
 
 		public WWW(string url) {
-			this.url = url;
 			download = Get(url);
 		}
 
@@ -29,10 +28,9 @@ namespace UnityEngine {
 			}
 		}
 
-		public string url { get; }
-		public bool isDone { get { return download.IsCompleted; } }
+		bool isDone { get { return download.IsCompleted; } }
 		public string error { get { return isDone ? failure : null; } }
-		public byte[] bytes { get { return isDone ? body : new byte[0]; } }
+		byte[] bytes { get { return isDone ? body : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		public Texture2D texture {

@@ -6,15 +6,12 @@ namespace uTools {
 	public class uTweenAlpha : uTweener {
 		public float from = 0f;
 		public float to = 1f;
-		// The current alpha, kept also when the object has no Graphic to tint.
-		public float value = 1f;
 
 		protected override void Sample(float t) {
-			value = from + (to - from) * t;
 			Graphic graphic = GetComponent<Graphic>();
 			if (graphic != null) {
 				Color color = graphic.color;
-				color.a = value;
+				color.a = from + (to - from) * t;
 				graphic.color = color;
 			}
 		}

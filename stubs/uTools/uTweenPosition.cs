@@ -22,7 +22,7 @@ namespace uTools {
 		}
 
 		protected override void Sample(float t) {
-			transform.localPosition = Lerp(from, to, t);
+			transform.localPosition = from + (to - from) * t;
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace uTools {
 		public Vector3 to = new Vector3(1f, 1f, 1f);
 
 		protected override void Sample(float t) {
-			transform.localScale = Lerp(from, to, t);
+			transform.localScale = from + (to - from) * t;
 		}
 	}
 }

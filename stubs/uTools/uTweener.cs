@@ -86,10 +86,6 @@ namespace uTools {
 			}
 		}
 
-		protected static Vector3 Lerp(Vector3 from, Vector3 to, float t) {
-			return new Vector3(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
-		}
-
 		protected abstract void Sample(float t);
 	}
 }
