@@ -63,10 +63,15 @@ public static partial class Views {
 		googleAnalytics.appversion = Define.BUNDLE_VERSION;
 		Manager<StageDebugManager> ();
 
-		// Behind everything: a tap on the tank hides or shows the texts and buttons (watch mode).
+		// Behind everything: once watch mode is bought in the shop, a tap on the tank hides or shows the texts and buttons.
 		var screenTap = SceneObject (canvas, "screen_tap");
 		screenTap.AddComponent<Image> ();
-		screenTap.AddComponent<Button> ().onClick.AddListener (() => buttonManager.OnUserScreenTap ());
+		screenTap.AddComponent<Button> ().onClick.AddListener (() => {
+			var watchMode = ShopMasterManager.Instance.GetAll ().Find (master => master.type == "menu_watch");
+			if (shopManager.GetShopPurchaseState (watchMode.shop_id)) {
+				buttonManager.OnUserScreenTap ();
+			}
+		});
 
 		appManager.texts = SceneObject (canvas, "texts");
 		SceneText (appManager.texts, "TitleText", null, "APP_TITLE_SHORT");

@@ -120,13 +120,24 @@ public class CareLoopTests
 	}
 
 	[Fact]
-	public void TheScreenTapHidesAndShowsTheButtons()
+	public void OnceWatchModeIsBoughtTheScreenTapHidesAndShowsTheButtons()
 	{
 		TestGame.StartWithEel();
 		TestGame.Tap("screen_tap");
+		Assert.True(TestGame.Shows("Feeding") && TestGame.Shows("Day 1"));
+		GameMoney.Add(80);
+		TestGame.Tap("shop");
+		ShopTests.Buy("Watch mode");
+		TestGame.Tap("OK");
+		TestGame.Tap("shop_close");
+		TestGame.Tap("screen_tap");
 		Assert.False(TestGame.Shows("Feeding") || TestGame.Shows("Day 1"));
+		Assert.Equal(30, GameMoney.Get());
 		TestGame.Tap("screen_tap");
 		Assert.True(TestGame.Shows("Feeding") && TestGame.Shows("Day 1"));
+		TestGame.Start(fresh: false);
+		TestGame.Tap("screen_tap");
+		Assert.False(TestGame.Shows("Feeding"));
 	}
 
 	[Fact]

@@ -11,7 +11,7 @@ public class ShopTests
 		return TestGame.Find<ShopManager>().shopMenuPanel.GetMenuItemObjList().Select(o => o.GetComponent<ScrollItemContainer>()).ToArray();
 	}
 
-	static void Buy(string item)
+	internal static void Buy(string item)
 	{
 		TestGame.Tap(item);
 		Assert.True(TestGame.Shows("Buy this?"));
