@@ -11,6 +11,7 @@ public class ButtonManager : MonoBehaviour {
 	public uTools.uTweenAlpha menuPanelBgUT;
 	public uTools.uTweenAlpha menuPanelButtonUT;
 	public Text bgmConfigButtonText;
+	public Text soundConfigButtonText;
 	public GameObject quitButton;
 	public GameObject menuLoadingTextObj;
 
@@ -20,6 +21,7 @@ public class ButtonManager : MonoBehaviour {
 	void Start() {
 		appManager = FindObjectOfType<AppManager>();
 		UpdateBgmConfigButtonText();
+		UpdateSoundConfigButtonText();
 		UpdateLangConfigButtonText();
 
 		menuPanel.SetActive(false);
@@ -137,8 +139,10 @@ public class ButtonManager : MonoBehaviour {
 		bgmConfigButtonText.text = text;
 	}
 
-	private void UpdateSoundConfigButtonText() {
-
+	public void UpdateSoundConfigButtonText() {
+		// A set sound flag means muted.
+		var key = FindObjectOfType<ConfigManager>().GetConfigFlag(ConfigManager.TYPE.SOUND) ? "BUTTON_SOUND_OFF" : "BUTTON_SOUND_ON";
+		soundConfigButtonText.text = StringMasterManager.Instance.Get(key);
 	}
 
 	private void UpdateLangConfigButtonText() {

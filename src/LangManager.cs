@@ -27,10 +27,12 @@ public class LangManager : MonoBehaviour {
 		}
 		// FindObjectsOfType passes over hidden panels (the shop once shown), so the Canvas is walked too.
 		RefreshTexts(GameObject.Find("Canvas").transform);
-		// The texts that their managers fill from the master: the day, the food and the BGM button.
+		// The texts that their managers fill from the master: the day, the food, the BGM and the sound buttons.
 		FindObjectOfType<GrowManager>().updateDayText();
 		FoodManager.Instance.updateFoodText();
-		FindObjectOfType<ButtonManager>().bgmConfigButtonText.text = StringMasterManager.Instance.Get("BUTTON_BGM", FindObjectOfType<BgmManager>().GetCurrentBgmName());
+		var buttonManager = FindObjectOfType<ButtonManager>();
+		buttonManager.bgmConfigButtonText.text = StringMasterManager.Instance.Get("BUTTON_BGM", FindObjectOfType<BgmManager>().GetCurrentBgmName());
+		buttonManager.UpdateSoundConfigButtonText();
 		UpdateLangButton(nextLangName);
 	}
 

@@ -102,7 +102,7 @@ public static partial class Views {
 		buttonManager.dataTransferButtons.Add (GameButton (menuButtons, buttonManager, "data_transfer_add", null));
 		buttonManager.dataTransferButtons.Add (GameButton (menuButtons, buttonManager, "data_transfer_get", null));
 		GameButton (menuButtons, buttonManager, "other_apps", null);
-		GameButton (menuButtons, buttonManager, "sound", null);
+		buttonManager.soundConfigButtonText = GameButton (menuButtons, buttonManager, "sound", null).GetComponentInChildren<Text> ();
 		buttonManager.bgmConfigButtonText = GameButton (menuButtons, buttonManager, "bgm", null).GetComponentInChildren<Text> ();
 		GameButton (menuButtons, buttonManager, "review", null);
 		var langButton = SceneButton (menuButtons, "lang", null, null);

@@ -91,12 +91,12 @@ public class ServerTests
 		TypeCode("NOSUCH99");
 		// The error stands in the title alone: the body is hidden.
 		var dialog = TestGame.Find<DefaultDialog>();
-		Assert.Equal("That code is not valid.", dialog.titleText.text);
+		Assert.Equal("The data could not be transferred.", dialog.titleText.text);
 		Assert.False(dialog.bodyText.gameObject.activeSelf);
 		TestGame.Tap("OK");
 		Assert.Null(TestGame.Find<DefaultDialog>());
 		TypeCode("");
-		Assert.True(TestGame.Shows("That code is not valid."));
+		Assert.True(TestGame.Shows("The data could not be transferred."));
 		Assert.Equal("anago_chin", PlayerManager.Instance.GetFirstPlayerType());
 	}
 

@@ -111,16 +111,25 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void SoundMutesAndUnmutes()
+	public void SoundMutesAndUnmutesAndItsLabelSaysSo()
 	{
 		TestGame.StartWithEel();
 		TestGame.Tap("menu");
+		Assert.True(TestGame.Shows("Sound: On"));
 		int lines = Engine.DeviceLines.Count;
 		TestGame.Tap("sound");
 		Assert.True(AudioManager.Instance.MuteMode);
 		Assert.Contains("device: stop bgm", Engine.DeviceLines.Skip(lines));
+		Assert.True(TestGame.Shows("Sound: Off"));
+		TestGame.Tap("lang");
+		Assert.True(TestGame.Shows("サウンド：オフ"));
+		TestGame.Tap("lang");
+		TestGame.Start(fresh: false);
+		TestGame.Tap("menu");
+		Assert.True(TestGame.Shows("Sound: Off"));
 		TestGame.Tap("sound");
 		Assert.False(AudioManager.Instance.MuteMode);
+		Assert.True(TestGame.Shows("Sound: On"));
 	}
 
 	[Fact]
