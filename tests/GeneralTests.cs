@@ -327,6 +327,17 @@ public class GeneralTests
 	}
 
 	[Fact]
+	public void UIAPManagerRefusesAReceiptItCannotValidate()
+	{
+		TestGame.Fresh();
+		var recorder = new PurchaseRecorder();
+		UIAPManager.Instance.SetCallbackInterfaceClass(recorder);
+		var product = new Product { definition = new ProductDefinition { id = "coin_100" }, hasReceipt = true, receipt = "{\"Store\":\"GooglePlay\",\"Payload\":\"made-up\"}" };
+		UIAPManager.Instance.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+		Assert.Equal(new[] { "PurchaseFailed SIGNATURE_INVALID" }, recorder.Calls);
+	}
+
+	[Fact]
 	public void NotificationSchedulesUnderTheAppTitleAndCancelsAll()
 	{
 		TestGame.Fresh();

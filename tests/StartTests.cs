@@ -33,6 +33,7 @@ public class StartTests
 		Assert.False(AppManager.Instance.buttons.activeSelf);
 		Engine.Run(1f);
 		Assert.True(AppManager.Instance.buttons.activeSelf);
+		Assert.False(AppManager.Instance.nativeAd.activeSelf);
 		Assert.Equal(AppManager.STATE.NORMAL, AppManager.Instance.state);
 		string path = Application.persistentDataPath + "/screenShotNormal.png";
 		Assert.True(File.Exists(path));

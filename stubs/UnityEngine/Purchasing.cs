@@ -1,6 +1,7 @@
 // Billing stand-in of Unity IAP (UnityEngine.Purchasing and .Security): it answers unpaid. Initialize reports
 // PurchasingUnavailable and nothing is ever bought; a test's own call may set UnityPurchasing.TestStoreAvailable
-// (the store then opens with the configured products and declines every purchase).
+// (the store then opens with the configured products and declines every purchase). It holds no store key, so the
+// receipt validator refuses every receipt.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -104,6 +105,7 @@ namespace UnityEngine.Purchasing {
 		public ProductDefinition definition;
 		public bool availableToPurchase;
 		public bool hasReceipt;
+		public string receipt;
 	}
 
 	public class ProductCollection {
@@ -189,6 +191,25 @@ namespace UnityEngine.Purchasing.Security {
 	public static class GooglePlayTangle {
 		public static byte[] Data() {
 			return new byte[0];
+		}
+	}
+
+	public static class AppleTangle {
+		public static byte[] Data() {
+			return new byte[0];
+		}
+	}
+
+	public class IAPSecurityException : Exception {
+	}
+
+	// With no store key nothing can be validated: every receipt is refused.
+	public class CrossPlatformValidator {
+		public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string appBundleId) {
+		}
+
+		public void Validate(string receipt) {
+			throw new IAPSecurityException();
 		}
 	}
 }
