@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace DG.Tweening {
 	public enum Ease {
-		OutQuad,
 		OutBack
 	}
 
@@ -14,10 +13,9 @@ namespace DG.Tweening {
 		internal Vector3 to;
 		internal float duration;
 		internal float elapsed;
-		internal Ease ease = Ease.OutQuad;
 
+		// OutBack, the only ease the game sets, is the one that Step applies.
 		public Tweener SetEase(Ease ease) {
-			this.ease = ease;
 			return this;
 		}
 
@@ -25,14 +23,9 @@ namespace DG.Tweening {
 		internal bool Step(float deltaTime) {
 			elapsed += deltaTime;
 			float t = duration > 0f && elapsed < duration ? elapsed / duration : 1f;
-			float eased;
-			if (ease == Ease.OutBack) {
-				const float overshoot = 1.70158f;
-				float u = t - 1f;
-				eased = u * u * ((overshoot + 1f) * u + overshoot) + 1f;
-			} else {
-				eased = t * (2f - t);
-			}
+			const float overshoot = 1.70158f;
+			float u = t - 1f;
+			float eased = u * u * ((overshoot + 1f) * u + overshoot) + 1f;
 			target.localScale = from + (to - from) * eased;
 			return t >= 1f;
 		}

@@ -9,12 +9,7 @@ namespace UnityEngine {
 	// The inspector shows the field as a slider from min to max.
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : PropertyAttribute {
-		public readonly float min;
-		public readonly float max;
-
 		public RangeAttribute(float min, float max) {
-			this.min = min;
-			this.max = max;
 		}
 	}
 
@@ -28,19 +23,13 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute {
-		public readonly string componentMenu;
-
 		public AddComponentMenu(string menuName) {
-			componentMenu = menuName;
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute {
-		public readonly Type m_Type0;
-
 		public RequireComponent(Type requiredComponent) {
-			m_Type0 = requiredComponent;
 		}
 	}
 

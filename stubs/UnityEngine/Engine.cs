@@ -43,8 +43,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static GameObject Build(Func<GameObject> build) { return Build(build, null); }
-
 		// Awake waits until the outermost build is over, then runs for every component added in it, in order,
 		// whose object is active in the hierarchy.
 		internal static GameObject Build(Func<GameObject> build, string name) {
@@ -290,7 +288,7 @@ namespace UnityEngine {
 						}
 					}
 					CurrentScene = name;
-					Build(() => { build(); return null; });
+					Build(() => { build(); return null; }, null);
 				} finally {
 					loading = false;
 				}

@@ -9,7 +9,6 @@ namespace uTools {
 
 	public enum LoopStyle {
 		Once,
-		Loop,
 		PingPong
 	}
 
@@ -39,9 +38,7 @@ namespace uTools {
 				return;
 			}
 			factor += duration > 0f ? direction * Time.deltaTime / duration : direction;
-			if (loopStyle == LoopStyle.Loop) {
-				factor -= Mathf.Floor(factor);
-			} else if (loopStyle == LoopStyle.PingPong && (factor > 1f || factor < 0f)) {
+			if (loopStyle == LoopStyle.PingPong && (factor > 1f || factor < 0f)) {
 				factor = factor > 1f ? 2f - factor : -factor;
 				direction = -direction;
 			} else if (loopStyle == LoopStyle.Once && (factor >= 1f || factor <= 0f)) {
