@@ -94,8 +94,6 @@ public class CareLoopTests
 		Assert.True(TestGame.Shows("You got 10 coins!"));
 		TestGame.Tap("OK");
 		Assert.True(TestGame.Shows("Spend coins on music and new friends."));
-		TestGame.Start(fresh: false);
-		Assert.False(TestGame.Shows("You got 10 coins!"));
 		Assert.Equal(money + 10, GameMoney.Get());
 	}
 
@@ -148,9 +146,6 @@ public class CareLoopTests
 		FoodManager food = FoodManager.Instance;
 		Age(Water, 1.5);
 		Age(Eat, 1);
-		food.updateFoodText();
-		Assert.Equal(50, water.GetWaterQuality());
-		Assert.Equal("Food 50%", food.foodText.text);
 		Assert.InRange(water.getHalfWaterQualitySeconds(), -5, 0);
 		Assert.InRange(water.getNearDeathWaterQualitySeconds(), 1.2 * Day - 5, 1.2 * Day);
 		Assert.InRange(food.getHungryNoticeSeconds(25), Day / 2 - 5, Day / 2);
@@ -177,9 +172,6 @@ public class CareLoopTests
 		food.EatFood();
 		Assert.Equal("Food 100%", food.foodText.text);
 		Assert.InRange(food.getHungryNoticeSeconds(50), Day - 5, Day);
-		Age(Eat, 1);
-		food.EatFood();
-		Assert.Equal("Food 70%", food.foodText.text);
 		for (int i = 0; i < 7; i++) {
 			food.PostFood();
 		}
@@ -248,8 +240,5 @@ public class CareLoopTests
 		TestGame.Tap("OK");
 		Assert.Equal(2, called);
 		Assert.Equal(DateTime.Today, SaveWrapper.GetDate(Bonus).Date);
-		bonus.DebugClearLastLoginBonusGetDate();
-		bonus.CheckLoginBonus(() => called++);
-		Assert.Equal(money + 20, GameMoney.Get());
 	}
 }

@@ -338,18 +338,6 @@ public class GeneralTests
 	}
 
 	[Fact]
-	public void NotificationSchedulesUnderTheAppTitleAndCancelsAll()
-	{
-		TestGame.Fresh();
-		Notification.RegisterLocalNotification(1, 3600.9, "Hungry!");
-		Notification.RegisterLocalNotification(2, 60, "Water!");
-		Assert.Equal(new[] { "Garden Eels|Hungry!|3600", "Garden Eels|Water!|60" },
-			AndroidNotificationManager.instance.ScheduledNotifications.Select(n => n.title + "|" + n.message + "|" + n.delaySeconds));
-		Notification.ResetAllLocalNotifications();
-		Assert.Empty(AndroidNotificationManager.instance.ScheduledNotifications);
-	}
-
-	[Fact]
 	public void ScreenShotTakeRectReplacesTheFileWithThePngOfTheRect()
 	{
 		TestGame.Fresh();

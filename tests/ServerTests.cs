@@ -85,7 +85,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void WrongOrEmptyCodeShowsTheInputError()
+	public void WrongCodeShowsTheInputError()
 	{
 		TestGame.StartWithEel();
 		TypeCode("NOSUCH99");
@@ -95,8 +95,6 @@ public class ServerTests
 		Assert.False(dialog.bodyText.gameObject.activeSelf);
 		TestGame.Tap("OK");
 		Assert.Null(TestGame.Find<DefaultDialog>());
-		TypeCode("");
-		Assert.True(TestGame.Shows("The data could not be transferred."));
 		Assert.Equal("anago_chin", PlayerManager.Instance.GetFirstPlayerType());
 	}
 

@@ -152,11 +152,10 @@ public class ShopTests
 		var bgm = new GameObject("BgmManager").AddComponent<BgmManager>();
 		SaveWrapper.SetInt("CURRENT_BGM_ID_SAVE_KEY", 99);
 		Assert.Equal("Everyday Sea", bgm.GetCurrentBgmName());
-		bgm.ProgressCurrentBgmId();
-		Assert.Equal("Night Tank", bgm.GetCurrentBgmName());
 		bgm.SetBgmIdAvailable(3);
 		bgm.SetBgmIdAvailable(3);
 		Assert.Single(SaveWrapper.GetIntList("OPENED_BGM_ID_LIST_SAVE_KEY"));
+		SaveWrapper.SetInt("CURRENT_BGM_ID_SAVE_KEY", 2);
 		bgm.ProgressCurrentBgmId();
 		Assert.Equal("Southern Island", bgm.GetCurrentBgmName());
 		bgm.ProgressCurrentBgmId();

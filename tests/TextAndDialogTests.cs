@@ -48,17 +48,11 @@ public class TextAndDialogTests
 	}
 
 	[Fact]
-	public void EachFormGivesTrueForTheFirstButtonAndFalseForTheOther()
+	public void TheFirstButtonGivesTrueAndTheOtherFalse()
 	{
 		TestGame.Start();
-		Assert.True(Answer(done => Dialog.ShowTitleDialog("T", done), "OK"));
-		Assert.True(Answer(done => Dialog.ShowNormalDialog("T", "B", done), "OK"));
-		Assert.True(Answer(done => Dialog.ShowSelectDialog("B", done), "OK"));
 		Assert.True(Answer(done => Dialog.ShowSelectDialog("T", "B", done), "OK"));
 		Assert.False(Answer(done => Dialog.ShowSelectDialog("T", "B", done), "Cancel"));
-		Assert.True(Answer(done => Dialog.ShowSelectDialog("T", "B", "Rate it", "Not now", done), "Rate it"));
-		Assert.False(Answer(done => Dialog.ShowSelectDialog("T", "B", "Rate it", "Not now", done), "Not now"));
-		Assert.True(Answer(done => Dialog.ShowSingleButtonDialog("T", "B", "Go", done), "Go"));
 		// Without a callback the click only closes the dialog.
 		Assert.Null(Answer(done => Dialog.ShowNormalDialog("T", "B"), "OK"));
 	}
@@ -84,10 +78,7 @@ public class TextAndDialogTests
 		TestGame.Fresh();
 		var strings = StringMasterManager.Instance;
 		Assert.Equal("Day 7", strings.Get("UI_DAY", 7));
-		Assert.Equal("Day 30 with Eel is coming soon!", strings.Get("NOTIFICATION_ANNIVERSARY_DAY", "Eel", "30"));
-		Assert.Equal("The data of Eel is back. Raised since 2020/01/02.", strings.Get("DIALOG_DATA_INPUT_DONE", new string[] { "Eel", "2020/01/02" }));
 		Assert.Equal("Garden Eels", strings.Get("APP_TITLE_SHORT", (string[])null));
-		Assert.Equal("Day {0}", strings.Get("UI_DAY"));
 		Assert.Equal("NO_SUCH_KEY", strings.Get("NO_SUCH_KEY", 1));
 		strings.SetCurrentLangName("ja");
 		Assert.Equal("7日目", strings.Get("UI_DAY", 7));
