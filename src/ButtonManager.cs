@@ -134,7 +134,7 @@ public class ButtonManager : MonoBehaviour {
 		});
 	}
 
-	private void UpdateBgmConfigButtonText() {
+	public void UpdateBgmConfigButtonText() {
 		var text = StringMasterManager.Instance.Get("BUTTON_BGM", FindObjectOfType<BgmManager>().GetCurrentBgmName());
 		bgmConfigButtonText.text = text;
 	}

@@ -31,7 +31,7 @@ public class LangManager : MonoBehaviour {
 		FindObjectOfType<GrowManager>().updateDayText();
 		FoodManager.Instance.updateFoodText();
 		var buttonManager = FindObjectOfType<ButtonManager>();
-		buttonManager.bgmConfigButtonText.text = StringMasterManager.Instance.Get("BUTTON_BGM", FindObjectOfType<BgmManager>().GetCurrentBgmName());
+		buttonManager.UpdateBgmConfigButtonText();
 		buttonManager.UpdateSoundConfigButtonText();
 		UpdateLangButton(nextLangName);
 	}
