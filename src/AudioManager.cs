@@ -82,6 +82,9 @@ public class AudioManager : MonoBehaviour
     // FadeInのコルーチン
     private IEnumerator fadeInCoroutine;
 
+    // FadeOut中のAudioSource
+    private AudioSource fadeOutAudioSource;
+
 
     // インスタンス取得
     public static AudioManager Instance
@@ -168,15 +171,15 @@ public class AudioManager : MonoBehaviour
             GUI.Label(new Rect(20, 30 + (count++) * 20, 180, 20), "Crossfade Ratio : " + CrossFadeRatio.ToString("0.00"));
 
             count = 0;
-            foreach (var x in AudioClipDict.Values)
+            foreach (var x in AudioClipDict.Keys)
             {
-                var PlayFlag = CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[x.name];
+                var PlayFlag = CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[x];
                 if (GUI.Button(new Rect(20, 100 + count * 25, 40, 20), "Play"))
                 {
-                    this.PlayBgm(x.name);
+                    this.PlayBgm(x);
                 }
 
-                string txt = string.Format("[{0}] {1}", PlayFlag == true ? "X" : "_", x.name);
+                string txt = string.Format("[{0}] {1}", PlayFlag == true ? "X" : "_", x);
                 GUI.Label(new Rect(70, 100 + count * 25, 1000, 20), txt);
                 count += 1;
             }
@@ -214,7 +217,7 @@ public class AudioManager : MonoBehaviour
         }
 
         // 現在のAudioSourceが指定BGMを再生している場合
-        if (CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[bgmName])
+        if (CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[bgmName] && !(this.fadeOutCoroutine != null && this.fadeOutAudioSource == CurrentAudioSource))
         {
             return;
         }
@@ -262,7 +265,7 @@ public class AudioManager : MonoBehaviour
 
 
         // 現在のAudioSourceが指定BGMを再生している場合
-        if (CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[bgmName])
+        if (CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[bgmName] && !(this.fadeOutCoroutine != null && this.fadeOutAudioSource == CurrentAudioSource))
         {
             return;
         }
@@ -288,11 +291,10 @@ public class AudioManager : MonoBehaviour
 
 
         // フェードイン
-        this.fadeInCoroutine = this.fadeIn(CurrentAudioSource, TimeToFade, CurrentAudioSource.volume, TargetVolume, delay);
+        this.fadeInCoroutine = this.fadeIn(CurrentAudioSource, TimeToFade, 0f, TargetVolume, delay);
         // Delay is TimeToFade × (1 − CrossFadeRatio): with TimeToFade 1 and ratio 0.25 the new
         // track starts after 0.75 s and overlaps the last 0.25 s of the fade-out; ratio 1 overlaps
-        // fully, ratio 0 starts as the old one goes silent. The fade starts from the source's
-        // current volume, which is 0 after a finished fade-out.
+        // fully, ratio 0 starts as the old one goes silent. The fade starts from silence.
         StartCoroutine(this.fadeInCoroutine);
     }
 
@@ -306,8 +308,9 @@ public class AudioManager : MonoBehaviour
         {
             // フェードアウト
             this.fadeOutCoroutine = this.fadeOut(CurrentAudioSource, TimeToFade, CurrentAudioSource.volume, 0f);
-            // CurrentAudioSource stays set during the fade, so pause, resume and the same-track
-            // check still apply to the fading source.
+            this.fadeOutAudioSource = CurrentAudioSource;
+            // CurrentAudioSource stays set during the fade, so pause and resume still apply to the
+            // fading source; the same-track check lets its track be asked for again.
             StartCoroutine(this.fadeOutCoroutine);
         }
     }
@@ -467,7 +470,7 @@ public class AudioManager : MonoBehaviour
         if (audioClip != null)
         {
             // テーブル登録
-            AudioClipDict.Add(audioClip.name, audioClip);
+            AudioClipDict.Add(fileName, audioClip);
             return true;
         }
 
@@ -494,7 +497,7 @@ public class AudioManager : MonoBehaviour
         if (audioClip != null)
         {
             // テーブル登録
-            AudioClipDict.Add(audioClip.name, audioClip);
+            AudioClipDict.Add(fileName, audioClip);
             return true;
         }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Numerics;
 using UnityEngine;
 
@@ -73,7 +74,7 @@ public class BigIntegerHelper : MonoBehaviour
     /// <param name="value">Float値</param>
     /// <returns>桁数</returns>
 	public static int GetSmallNumScale(float value) {
-		string input = value.ToString().TrimEnd(new char[] {
+		string input = value.ToString(CultureInfo.InvariantCulture).TrimEnd(new char[] {
 			'0'
 		});
 		int num = input.IndexOf('.');

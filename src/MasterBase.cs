@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Reflection;
 using System.Collections.Generic;
 
@@ -51,15 +52,15 @@ public class MasterBase
         }
         else if (property.PropertyType == typeof(double))
         {
-            property.SetValue(this, double.Parse(value), (object[])null);
+            property.SetValue(this, double.Parse(value, CultureInfo.InvariantCulture), (object[])null);
         }
         else if (property.PropertyType == typeof(float))
         {
-            property.SetValue(this, float.Parse(value), (object[])null);
+            property.SetValue(this, float.Parse(value, CultureInfo.InvariantCulture), (object[])null);
         }
         else if (property.PropertyType == typeof(decimal))
         {
-            property.SetValue(this, decimal.Parse(value), (object[])null);
+            property.SetValue(this, decimal.Parse(value, CultureInfo.InvariantCulture), (object[])null);
         }
         else if (property.PropertyType == typeof(bool))
         {

@@ -46,6 +46,7 @@ public class ScreenShot : MonoBehaviour {
         Tex.Apply();
         
         byte[] pngData = Tex.EncodeToPNG();
+        Destroy(Tex);
         var screenShotPath = _getRectScreenShotPath();
         System.IO.File.Delete(screenShotPath);
         while (true)

@@ -66,10 +66,15 @@ public class ServerNotice : MonoBehaviour {
 		string serverNoticeUrl = Define.SERVER_NOTICE_URL + "&lang=" + StringMasterManager.Instance.GetCurrentLangName ();
 		WWW www = new WWW(serverNoticeUrl);
 		yield return www; // JSONの中身を取得
-		// Network errors and bodies that do not look like JSON both give an empty list, so the
-		// caller always gets its callback.
+		// Network errors, bodies that do not look like JSON and bodies that fail to parse all give
+		// an empty list, so the caller always gets its callback.
 		if(www.error == null && IsJson(www.text)){
-			serverNoticeData[] dataList = LitJson.JsonMapper.ToObject<serverNoticeData[]> (www.text); 
+			serverNoticeData[] dataList = new serverNoticeData[]{};
+			try {
+				dataList = LitJson.JsonMapper.ToObject<serverNoticeData[]> (www.text); 
+			} catch (LitJson.JsonException e) {
+				Debug.Log (e.Message);
+			}
 			callback (dataList);
 		} else {
 			Debug.Log (www.error);

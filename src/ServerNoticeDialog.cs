@@ -62,8 +62,9 @@ public class ServerNoticeDialog : MonoBehaviour {
 			WWW www = new WWW (imageUrl);
 			yield return www;
 			// If the load fails, the image area keeps its current texture.
-			if (www.error == null && www.texture != null) {
-				this.rawImage.texture =  www.textureNonReadable;
+			Texture2D texture = www.error == null ? www.textureNonReadable : null;
+			if (texture != null) {
+				this.rawImage.texture =  texture;
 			}
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Numerics;
@@ -149,7 +150,9 @@ public class GeneralTests
 		File.WriteAllText(Path.Combine(folder, "GeneralMaster.csv"), "id,text,rate\r\n1,\"a, b\",1.5\r\n"
 			+ "2,\"line1\r\nline2\",\r\n3,\"say \"\"hi\"\"\",2\r\n4,too,many,cells\r\n5,\"x,\"\"y\"\"\nz\",0.25\r\n");
 		var table = new MasterTableBase<SampleMaster>();
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		table.Load("Test/GeneralMaster");
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Assert.Equal(new[] { 1, 2, 3, 5 }, table.All.Select(master => master.id));
 		Assert.Equal(new[] { "a, b", "line1\nline2", "say \"hi\"", "x,\"y\"\nz" }, table.All.Select(master => master.text));
 		Assert.Equal(new[] { 1.5f, 0f, 2f, 0.25f }, table.All.Select(master => master.rate));
@@ -162,6 +165,9 @@ public class GeneralTests
 		Assert.Equal(BigInteger.Pow(3, 50), BigIntegerHelper.Pow(3, 50));
 		Assert.Equal(BigInteger.One, BigIntegerHelper.Pow(7, 0));
 		Assert.Equal(2, BigIntegerHelper.GetSmallNumScale(1.25f));
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Assert.Equal(2, BigIntegerHelper.GetSmallNumScale(1.25f));
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Assert.Equal(0, BigIntegerHelper.GetSmallNumScale(40f));
 		Assert.Equal(new BigInteger(3325), BigIntegerHelper.PowFloat(1.5f, 20));
 		Assert.Equal(BigInteger.Pow(10, 20) * 3 / 2, BigIntegerHelper.MultipleFloat(BigInteger.Pow(10, 20), 1.5f));
@@ -222,16 +228,36 @@ public class GeneralTests
 		Engine.Run(1f);
 		Assert.False(first.isPlaying);
 		Assert.Equal(1f, second.volume);
+		// A cross-fade starts from silence, also on a source that an immediate stop left loud.
+		audio.PlayBgm("bgm_3");
+		audio.PlayBgmCrossFade("bgm_1");
+		Engine.Run(0.6f);
+		Assert.InRange(second.volume, 0.01f, 0.3f);
+		Engine.Run(1f);
 		audio.StopBgm();
 		Engine.Run(1.1f);
 		Assert.False(second.isPlaying);
+		// A track asked for again while it fades out plays on.
+		audio.PlayBgm("bgm_2");
+		audio.StopBgm();
+		Engine.Run(0.5f);
+		audio.PlayBgm("bgm_2");
+		Engine.Run(1.1f);
+		Assert.True(audio.CurrentAudioSource.isPlaying);
+		// A track in a folder under BGM is found by the name it was asked for.
+		Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "Resources", "Audio", "BGM", "test"));
+		File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Audio", "BGM", "test", "bgm_sub.wav"), "");
+		audio.PlayBgm("test/bgm_sub");
+		audio.PlayBgm("test/bgm_sub");
 		audio.MuteMode = true;
 		audio.PlayBgm("bgm_3");
 		audio.PlaySe("buy");
 		audio.MuteMode = false;
 		audio.PlaySe("buy");
 		Assert.Equal(new[] { "device: play bgm bgm_1", "device: play bgm bgm_2", "device: stop bgm", "device: stop bgm",
-			"device: play se buy" }, Engine.DeviceLines);
+			"device: play bgm bgm_3", "device: play bgm bgm_1", "device: stop bgm", "device: stop bgm", "device: play bgm bgm_2",
+			"device: stop bgm", "device: play bgm bgm_2", "device: stop bgm", "device: play bgm bgm_sub", "device: play se buy" },
+			Engine.DeviceLines);
 	}
 
 	[Fact]
