@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The care loop (issue 4): each job once from the start, then the rules the jobs rest on.
+// The care loop: each job once from the start, then the rules the jobs rest on.
 public class CareLoopTests
 {
 	const string Water = "WATER_CHANGE_DATE_SAVE_KEY", Eat = "LAST_EAT_DATE_SAVE_KEY", Bonus = "LOGIN_BONUS_LAST_GET_DATE_SAVE_KEY", First = "firstSaveDate";
