@@ -172,9 +172,7 @@ public class AppManager : MonoBehaviour {
   	    GoogleAnalytics.Send("/ReviewDialog/" + (result ? "yes" : "no"));
       if (result)
       {
-        var url = string.Empty;
-        url = Define.AN_STORE_URL;
-        Application.OpenURL(url);    
+        Application.OpenURL(Define.AN_STORE_URL);
       }
   	});
   	

@@ -32,7 +32,7 @@ public class BigIntegerHelper : MonoBehaviour
 		// shift back out. For example, 1.5 gives n 1, 15^2 is 225, and 225/100 is 2 with the
 		// remainder dropped.
 		float value = x * Mathf.Pow(10.0f, n);
-		BigInteger bValue = (BigInteger)(int)value;
+		BigInteger bValue = (int)value;
 		BigInteger retValue = Pow(bValue,y);
 		retValue /= Pow(10, n * y);
 
@@ -50,8 +50,7 @@ public class BigIntegerHelper : MonoBehaviour
 		// A y of 2.5 splits into n 2 and afterPoint 0.5.
 		float afterPoint = y % 1.0f;
 		BigInteger rslt = PowFloat(x, n);
-		float num2 = Mathf.Pow(x, afterPoint);
-		return MultipleFloat(rslt, num2);
+		return MultipleFloat(rslt, Mathf.Pow(x, afterPoint));
 	}
 
     /// <summary>
@@ -63,7 +62,7 @@ public class BigIntegerHelper : MonoBehaviour
 	public static BigInteger MultipleFloat(BigInteger x, float y) {
 		int n = GetSmallNumScale(y);
 		float value = y * Mathf.Pow(10, n);
-		BigInteger y2 = (BigInteger)(int)value;
+		BigInteger y2 = (int)value;
 		BigInteger result = x * y2 / Pow(10, n);
 		return result;
 	}
@@ -74,9 +73,7 @@ public class BigIntegerHelper : MonoBehaviour
     /// <param name="value">Float値</param>
     /// <returns>桁数</returns>
 	public static int GetSmallNumScale(float value) {
-		string input = value.ToString(CultureInfo.InvariantCulture).TrimEnd(new char[] {
-			'0'
-		});
+		string input = value.ToString(CultureInfo.InvariantCulture).TrimEnd('0');
 		int num = input.IndexOf('.');
 		if (num == -1) {
 			return 0;

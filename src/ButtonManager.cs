@@ -97,13 +97,7 @@ public class ButtonManager : MonoBehaviour {
 
 
 		case "review":
-			string url = "";
-
-
-			url = Define.AN_STORE_URL;
-
-
-			Application.OpenURL(url);
+			Application.OpenURL(Define.AN_STORE_URL);
 			break;
 
 		case "quit":

@@ -64,8 +64,7 @@ public class DataTransferManager : MonoBehaviour {
 
 	IEnumerator GetJson(string url, System.Action<string> callback)
 	{
-		var serverNoticeUrl = url;
-		var www = new WWW(serverNoticeUrl);
+		var www = new WWW(url);
 		yield return www;
 
 		// Only a reply without error whose trimmed text is wrapped in {} or [] counts as success.

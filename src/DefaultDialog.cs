@@ -36,7 +36,7 @@ public class DefaultDialog : MonoBehaviour
     public static DefaultDialog CreateInstance()
     {
         GameObject prefabObj = (GameObject)Resources.Load(prefabPath);
-        GameObject instanceObj = GameObject.Instantiate(prefabObj) as GameObject;
+        GameObject instanceObj = GameObject.Instantiate(prefabObj);
         return instanceObj.GetComponent<DefaultDialog>();
     }
 

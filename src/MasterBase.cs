@@ -44,28 +44,28 @@ public class MasterBase
         if (property.PropertyType == typeof(int))
         {
             // A cell that is not a number makes Parse throw, which stops the whole table load.
-            property.SetValue(this, int.Parse(value), (object[])null);
+            property.SetValue(this, int.Parse(value), null);
         }
         else if (property.PropertyType == typeof(string))
         {
-            property.SetValue(this, value, (object[])null);
+            property.SetValue(this, value, null);
         }
         else if (property.PropertyType == typeof(double))
         {
-            property.SetValue(this, double.Parse(value, CultureInfo.InvariantCulture), (object[])null);
+            property.SetValue(this, double.Parse(value, CultureInfo.InvariantCulture), null);
         }
         else if (property.PropertyType == typeof(float))
         {
-            property.SetValue(this, float.Parse(value, CultureInfo.InvariantCulture), (object[])null);
+            property.SetValue(this, float.Parse(value, CultureInfo.InvariantCulture), null);
         }
         else if (property.PropertyType == typeof(decimal))
         {
-            property.SetValue(this, decimal.Parse(value, CultureInfo.InvariantCulture), (object[])null);
+            property.SetValue(this, decimal.Parse(value, CultureInfo.InvariantCulture), null);
         }
         else if (property.PropertyType == typeof(bool))
         {
             // Any text other than "0" is true, so "1" and "false" both give true.
-            property.SetValue(this, (value != "0" ? true : false), (object[])null);
+            property.SetValue(this, value != "0", null);
         }
     }
 }

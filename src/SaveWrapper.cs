@@ -81,7 +81,7 @@ public class SaveWrapper : SingletonMonoBehaviour<SaveWrapper> {
 			if (lazyActionDict.ContainsKey(prefKey)) {
 				return;
 			}
-			lazyActionDict[prefKey] = SingletonMonoBehaviour<SaveWrapper>.Instance.StartCoroutine(SingletonMonoBehaviour<SaveWrapper>.Instance.lazyAction(LAZY_SECOND, ()=>{
+			lazyActionDict[prefKey] = Instance.StartCoroutine(Instance.lazyAction(LAZY_SECOND, ()=>{
 				ES2.Save(SaveWrapper.GetInt(key), prefKey);
 				lazyActionDict.Remove(prefKey);
 			}));
@@ -312,7 +312,7 @@ public class SaveWrapper : SingletonMonoBehaviour<SaveWrapper> {
 			if (lazyActionDict.ContainsKey(prefKey)) {
 				return;
 			}
-			lazyActionDict[prefKey] = SingletonMonoBehaviour<SaveWrapper>.Instance.StartCoroutine(SingletonMonoBehaviour<SaveWrapper>.Instance.lazyAction(LAZY_SECOND, ()=>{
+			lazyActionDict[prefKey] = Instance.StartCoroutine(Instance.lazyAction(LAZY_SECOND, ()=>{
 				SetClassToES2<T>(prefKey);
 				lazyActionDict.Remove(prefKey);
 			}));

@@ -40,7 +40,7 @@ public class ScrollMenuPanel : MenuPanel {
 	/// </summary>
 	public void CreateMenuItems (int createNum) {
 		for (int i = 0; i < createNum; i++) {
-			GameObject menuItemObj = (GameObject)Instantiate (scrollItemContainerPrefab);
+			GameObject menuItemObj = Instantiate (scrollItemContainerPrefab);
 			// Passing false keeps the prefab's local layout values instead of keeping its world
 			// position under the new parent.
 			menuItemObj.transform.SetParent (contentNodeObj.transform, false);
@@ -53,7 +53,7 @@ public class ScrollMenuPanel : MenuPanel {
 	/// </summary>
 	public void CreateOtherMenuItems (GameObject prefab, int createNum = 1) {
 		for (int i = 0; i < createNum; i++) {
-			GameObject menuItemObj = (GameObject)Instantiate (prefab);
+			GameObject menuItemObj = Instantiate (prefab);
 			menuItemObj.transform.SetParent (contentNodeObj.transform, false);
 			this.menuItemObjList.Add (menuItemObj);
 		}

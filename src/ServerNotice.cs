@@ -29,10 +29,7 @@ public class ServerNotice : MonoBehaviour {
 			foreach (serverNoticeData data in dataList) {
 				Debug.Log (data.text);
 				if (data.id != null && ! GetServerNoticeResult (data)) {
-					Action act = delegate () {
-						callback (true);
-					};
-					DispServerNotice (data, act);
+					DispServerNotice (data, () => callback (true));
 					return;
 				}
 			}

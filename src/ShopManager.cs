@@ -84,7 +84,7 @@ public class ShopManager : MonoBehaviour {
 		// shopMasterList.
 		for (int i = 0;i < menuItemObjList.Count;i++) {
 			ScrollItemContainer itemContainer = menuItemObjList [i].GetComponent<ScrollItemContainer> ();
-			if (i == 0 && isDoneFirstVideo != false) {
+			if (i == 0 && isDoneFirstVideo) {
 				itemContainer.subText.text = StringMasterManager.Instance.Get ("UI_SHOP_VIDEO_TITLE");
 				itemContainer.mainText.text = StringMasterManager.Instance.Get ("UI_SHOP_VIDEO_BODY");
 				itemContainer.priceText.text = StringMasterManager.Instance.Get ("UI_VIDEO_PLAY");
