@@ -60,11 +60,11 @@ public class AnimationTest : MonoBehaviour {
 		int height = 50;
 
 		// ボタン生成
-		foreach (string skinNae in skinNameList)
+		foreach (string skinName in skinNameList)
 		{
-			if (GUI.Button(new Rect(offsetX, offsetY + cnt++ * height, width, height), skinNae))
+			if (GUI.Button(new Rect(offsetX, offsetY + cnt++ * height, width, height), skinName))
 			{
-				skeleton.SetSkin(skinNae);
+				skeleton.SetSkin(skinName);
 			}
 		}
 		// Leaves one empty row between the skin and motion buttons. With five skins on rows 1–5,

@@ -285,8 +285,8 @@ public class AppManager : MonoBehaviour {
 			if (nextDay == 0) {
 				nextDay = (day/100 + 1) * 100;
 			}
-			waterSeconds = (nextDay - day) * 24 * 60 * 60;
-			if (waterSeconds < 604800 || Define.DEBUG_MODE) {
+			double anniversarySeconds = (nextDay - day) * 24 * 60 * 60;
+			if (anniversarySeconds < 604800 || Define.DEBUG_MODE) {
 				// 残り育成日数が１週間以内になったら通知する
 				string text = string.Empty;
 				if (nextDay == 30) {
@@ -296,16 +296,16 @@ public class AppManager : MonoBehaviour {
 				} else {
 					text = StringMasterManager.Instance.Get("NOTIFICATION_ANNIVERSARY_DAY", playerName, nextDay + string.Empty);
 				}
-				Debug.Log(waterSeconds + ":" + text);
-				Notification.RegisterLocalNotification(notificationId++, waterSeconds, text);
+				Debug.Log(anniversarySeconds + ":" + text);
+				Notification.RegisterLocalNotification(notificationId++, anniversarySeconds, text);
 			}
 		}
 		
 		// 放置した場合のリマインダー
 		for (int i = 2; i <= 50; i++) {
-			waterSeconds = 7 * 24 * 60 * 60 * i;
+			double reminderSeconds = 7 * 24 * 60 * 60 * i;
 			string text = StringMasterManager.Instance.Get("NOTIFICATION_REMEMBER", playerName);
-			Notification.RegisterLocalNotification(notificationId++, waterSeconds, text);
+			Notification.RegisterLocalNotification(notificationId++, reminderSeconds, text);
 		}
 	}
 	

@@ -173,13 +173,13 @@ public class AudioManager : MonoBehaviour
             count = 0;
             foreach (var x in AudioClipDict.Keys)
             {
-                var PlayFlag = CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[x];
+                var isPlaying = CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[x];
                 if (GUI.Button(new Rect(20, 100 + count * 25, 40, 20), "Play"))
                 {
                     this.PlayBgm(x);
                 }
 
-                string txt = string.Format("[{0}] {1}", PlayFlag == true ? "X" : "_", x);
+                string txt = string.Format("[{0}] {1}", isPlaying ? "X" : "_", x);
                 GUI.Label(new Rect(70, 100 + count * 25, 1000, 20), txt);
                 count += 1;
             }

@@ -74,10 +74,10 @@ public class BigIntegerHelper : MonoBehaviour
     /// <returns>桁数</returns>
 	public static int GetSmallNumScale(float value) {
 		string input = value.ToString(CultureInfo.InvariantCulture).TrimEnd('0');
-		int num = input.IndexOf('.');
-		if (num == -1) {
+		int pointIndex = input.IndexOf('.');
+		if (pointIndex == -1) {
 			return 0;
 		}
-		return input.Substring(num + 1).Length;
+		return input.Substring(pointIndex + 1).Length;
 	}
 }

@@ -34,8 +34,8 @@ public class DataTransferManager : MonoBehaviour {
 	}
 
 	public void StartGetData() {
-		var obj = Instantiate(codeInputPanelPrefab);
-		obj.transform.SetParent(GameObject.Find("Canvas").transform, false);
+		var panel = Instantiate(codeInputPanelPrefab);
+		panel.transform.SetParent(GameObject.Find("Canvas").transform, false);
 	}
 
 	public void GetData(string code) {

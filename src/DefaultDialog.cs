@@ -179,9 +179,9 @@ public class DefaultDialog : MonoBehaviour
             return;
         }
 
-        var obj = buttonObjList[buttonIndex];
+        var button = buttonObjList[buttonIndex];
 
-        var ut = obj.AddComponent<uTweenScale>();
+        var ut = button.AddComponent<uTweenScale>();
         ut.duration = 0.5f;
         ut.from = new Vector3(1.02f, 1.02f, 1f);
         ut.to = new Vector3(1f, 1f, 1f);

@@ -16,8 +16,8 @@ public class ServerNoticeDialog : MonoBehaviour {
 	private Action closeCallback;
 
 	public static void Show(serverNoticeData _data, Action callback) {
-		GameObject uiCanvasObj = (GameObject)Resources.Load ("Prefab/ServerNoticeDialog");
-		GameObject dialogObj = Instantiate (uiCanvasObj);
+		GameObject prefab = (GameObject)Resources.Load ("Prefab/ServerNoticeDialog");
+		GameObject dialogObj = Instantiate (prefab);
 		ServerNoticeDialog dialog = dialogObj.GetComponent<ServerNoticeDialog> ();
 		dialog.SetData (_data);
 		dialog.Show (callback);

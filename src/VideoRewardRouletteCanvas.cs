@@ -43,16 +43,16 @@ public class VideoRewardRouletteCanvas : MonoBehaviour {
 	
 	public void StartAnimation (int resultMasterId, Action callback) {
 		this.closeCallback = callback;
-		StartCoroutine (this.ExecAnimaiton (resultMasterId));
+		StartCoroutine (this.ExecAnimation (resultMasterId));
 	}
 	
-	private IEnumerator ExecAnimaiton (int resultMasterId) {
+	private IEnumerator ExecAnimation (int resultMasterId) {
 		// Each pass goes around the slots more slowly, so the highlight appears to slow down
 		// before the final stop.
-		yield return StartCoroutine (this.ExecScrollAnimaiton (3, 0.025f));
-		yield return StartCoroutine (this.ExecScrollAnimaiton (2, 0.05f));
-		yield return StartCoroutine (this.ExecScrollAnimaiton (1, 0.1f));
-		yield return StartCoroutine (this.ExecScrollAnimaiton (1, 0.2f));
+		yield return StartCoroutine (this.ExecScrollAnimation (3, 0.025f));
+		yield return StartCoroutine (this.ExecScrollAnimation (2, 0.05f));
+		yield return StartCoroutine (this.ExecScrollAnimation (1, 0.1f));
+		yield return StartCoroutine (this.ExecScrollAnimation (1, 0.2f));
 
 		int count = 0;
 		// The highlight must move at least 1 + id steps before it can stop. After that it stops on
@@ -104,7 +104,7 @@ public class VideoRewardRouletteCanvas : MonoBehaviour {
 	/// <summary>
 	/// スクロールアニメーションを実行する。
 	/// </summary>
-	private IEnumerator ExecScrollAnimaiton (int loopCount, float interval) {
+	private IEnumerator ExecScrollAnimation (int loopCount, float interval) {
 		int count = 0;
 		while (true) {
 			AudioManager.Instance.PlaySe ("count");
